@@ -1,0 +1,14 @@
+using PriveTec.ImporterOptima.Model;
+using Soneta.Types;
+using static PriveTec.ImporterOptima._config.model.EnumTools;
+
+namespace PriveTec.ImporterOptima._config.model
+{
+    /// <summary>
+    /// Untyped list type named by DbfOptima's payment attribute; distinct from the other variants'
+    /// lists.
+    /// </summary>
+    public class ArrayListOPTIMADBF : System.Collections.ArrayList
+    {
+    }
+}

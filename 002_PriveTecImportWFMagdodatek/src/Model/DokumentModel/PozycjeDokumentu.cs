@@ -1,0 +1,36 @@
+using System.Xml;
+using System.Collections.Generic;
+
+namespace PriveTec.ImportWFMag._dodatek.Model.DokumentModel
+{
+    /// <summary>
+    /// Collects the items of one document in the order they appear in the XML.
+    /// </summary>
+    public class PozycjeDokumentu
+    {
+        public List<PozycjaDokumentu> POZYCJA_DOKUMENTU { get; set; } = new List<PozycjaDokumentu>();
+
+        internal void getTagNameValue(string tagName, XmlNodeList nodeList)
+        {
+            // Any other tag is ignored, so no item is added for it.
+            if (tagName == "POZYCJA_DOKUMENTU")
+            {
+                PozycjaDokumentu poz = new PozycjaDokumentu();
+                foreach (XmlNode l in nodeList)
+                {
+                    // Only WARTOSCI_POZYCJI is sent down as a node list; every other child,
+                    // including POLA_DODATKOWE, goes through the string overload as inner text.
+                    if (l.Name == "WARTOSCI_POZYCJI")
+                    {
+                        poz.getTagNameValue(l.Name, l.ChildNodes);
+                    }
+                    else
+                    {
+                        poz.getTagNameValue(l.Name, l.InnerText);
+                    }
+                }
+                POZYCJA_DOKUMENTU.Add(poz);
+            }
+        }
+    }
+}
