@@ -7,11 +7,6 @@ using System.Xml.Serialization;
 using Soneta.Business;
 using Soneta.Business.UI;
 using Soneta.Types;
-using Soneta.Types.XmlSerializer;
-using Soneta.Ksiega;
-using Soneta.Maintenance;
-using Soneta.Windows.Commissions;
-using Soneta.Administration;
 
 namespace PriveTec.ImporterOptima
 {

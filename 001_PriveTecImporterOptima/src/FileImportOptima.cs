@@ -3,17 +3,13 @@ using Soneta.Business;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Soneta.Types.XmlSerializer;
 using Soneta.Tools;
 using System.Xml;
 using System.Xml.Serialization;
 using Soneta.Types;
 using System.IO;
-using Soneta.Ksiega;
 using Soneta.CRM;
 using Soneta.Core;
-using Soneta.Administration;
-using Soneta.Handel;
 using Soneta.Kasa;
 using PriveTec.ImporterOptima.ImportO;
 
@@ -92,6 +88,7 @@ namespace PriveTec.ImporterOptima
             // whatever the statistics object reports.
             ImportOptimaImportStat stats = new ImportOptimaImportStat();
             dokIO.Save(stats);
+            Session.Save();
             return stats.GetMessageBoxInformation();
         }
 
@@ -132,8 +129,8 @@ namespace PriveTec.ImporterOptima
 
             ImportOptimaXmlDocument dokIO = new ImportOptimaXmlDocument(this);
             dokIO.Save(stats, zaznaczoneRejestry, listaKontr);
-            // These entry points commit the caller's session themselves after Save, unlike
-            // ImportWithParams, which leaves committing to its own session.
+            // These entry points commit the caller's session themselves after Save, as
+            // ImportWithParams does with its own session.
             cx.Session.Save();
             return stats.GetMessageBoxInformation();
 
@@ -370,8 +367,9 @@ namespace PriveTec.ImporterOptima
             // The sales flag is switched off before Save so that only the purchase side is
             // written.
             Params.ImportSprzedaz = false;
-            // No explicit session Save follows here, unlike the list-based entry points.
+            // The session is saved after Save, as in the list-based entry points.
             dokIO.Save(stats);
+            Session.Save();
 
             return stats.GetMessageBoxInformation();
         }

@@ -1,15 +1,12 @@
 using Soneta.Business;
 using Soneta.Business.ImpExp;
 using Soneta.Business.Licence;
-using Soneta.Business.UI.Svc;
 using Soneta.Config;
 using System.IO;
 
 using PriveTec.ImportWFMag._dodatek.Model;
 using PriveTec.ImportWFMag._dodatek.Zakładka;
 
-using PriveTec.ImporterOptima._dodatek;
-using PriveTec.ImporterOptima._dodatek.Raporty.PDF;
 using PriveTec.ImporterOptima.ImportO;
 using PriveTec.ImporterOptima.Model;
 using PriveTec.ImporterOptima._config.model;

@@ -1,6 +1,6 @@
 using System.Xml.Serialization;
 
-namespace EnumTools
+namespace EnumToolsOptima
 {
     /// <summary>
     /// Each member selects the storage path for one mapping set through

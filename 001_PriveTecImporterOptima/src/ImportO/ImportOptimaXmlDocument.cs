@@ -1,9 +1,7 @@
 using PriveTec.ImporterOptima._config.model;
 using PriveTec.ImporterOptima._config.model.mapowanieDefinicje;
 using PriveTec.ImporterOptima.Model;
-using PriveTec.ImporterOptima.Model.Interfaces;
 using Soneta.Business;
-using Soneta.Ksiega;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -247,7 +245,7 @@ namespace PriveTec.ImporterOptima.ImportO
             // with non-null Params.
             UstawieniaEnova ustEnova = UstawieniaEnova.GetInstance(EnovaSession,ImportFilter.Params.filter, false);
 
-            if (ustEnova.TylkoDefiniowaneDokumenty != EnumTools.MapowanieDokumentow.None)
+            if (ustEnova.TylkoDefiniowaneDokumenty != EnumTools.MapowanieDokumentow.Brak)
             {
                 importLog.WriteLine("Włączona opcja filtrowania dokumentów.");
             }
@@ -314,7 +312,7 @@ namespace PriveTec.ImporterOptima.ImportO
         {
             // The filtered list replaces the field itself, so CtnRejestrSprzedazy holds only the
             // filtered records after this call.
-            if (ustEnova.TylkoDefiniowaneDokumenty != EnumTools.MapowanieDokumentow.None)
+            if (ustEnova.TylkoDefiniowaneDokumenty != EnumTools.MapowanieDokumentow.Brak)
             {
                 CtnRejestrSprzedazy = FiltrujListeS(ustEnova);
             }
@@ -350,7 +348,7 @@ namespace PriveTec.ImporterOptima.ImportO
 
         private void SaveRejestrZakupu(ImportOptimaImportStat stats, UstawieniaEnova ustEnova)
         {
-            if (ustEnova.TylkoDefiniowaneDokumenty != EnumTools.MapowanieDokumentow.None)
+            if (ustEnova.TylkoDefiniowaneDokumenty != EnumTools.MapowanieDokumentow.Brak)
             {
                 CtnRejestrZakupu = FiltrujListeZ(ustEnova);
             }
@@ -392,7 +390,7 @@ namespace PriveTec.ImporterOptima.ImportO
         {
             UstawieniaEnova ustEnova = UstawieniaEnova.GetInstance(EnovaSession, ImportFilter.Params.filter, false);
 
-            if (ustEnova.TylkoDefiniowaneDokumenty != EnumTools.MapowanieDokumentow.None)
+            if (ustEnova.TylkoDefiniowaneDokumenty != EnumTools.MapowanieDokumentow.Brak)
             {
                 importLog.WriteLine("Włączona opcja filtrowania dokumentów.");
 

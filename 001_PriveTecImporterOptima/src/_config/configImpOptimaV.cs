@@ -2,18 +2,11 @@ using Soneta.Business;
 using Soneta.Business.UI;
 using Soneta.Types;
 using Soneta.CRM;
-using Soneta.Kadry;
-using Soneta.Handel;
-using Soneta.Business.Db;
-using Soneta.Ksiega;
 using Soneta.Tools;
 using Soneta.Core;
-using Soneta.KadryPlace;
 using Soneta.Kasa;
 using System.Runtime.Serialization.Json;
 using PriveTec.ImporterOptima._config.model;
-using PriveTec.ImporterOptima.Import.ImportShop;
-using PriveTec.ImporterOptima.Import;
 using PriveTec.ImporterOptima._config.model.mapowanieDefinicje;
 using PriveTec.ImporterOptima.Model;
 

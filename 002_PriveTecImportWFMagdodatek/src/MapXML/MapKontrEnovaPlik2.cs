@@ -1,7 +1,7 @@
 using PriveTec.ImporterOptima.Model;
 using Soneta.Business;
 using Soneta.CRM;
-using Soneta.CRM.CRMModule;
+using static Soneta.CRM.CRMModule;
 using Soneta.Types;
 
 namespace PriveTec.ImportWFMag._dodatek.MapXML

@@ -7,16 +7,16 @@ namespace PriveTec.ImportWFMag._dodatek.Model
     /// </summary>
     public class PolaDodatkowe
     {
-        public Pole POLE1 { get; set; }
-        public Pole POLE2 { get; set; }
-        public Pole POLE3 { get; set; }
-        public Pole POLE4 { get; set; }
-        public Pole POLE5 { get; set; }
-        public Pole POLE6 { get; set; }
-        public Pole POLE7 { get; set; }
-        public Pole POLE8 { get; set; }
-        public Pole POLE9 { get; set; }
-        public Pole POLE10 { get; set; }
+        public Pole POLE1 { get; set; } = new Pole();
+        public Pole POLE2 { get; set; } = new Pole();
+        public Pole POLE3 { get; set; } = new Pole();
+        public Pole POLE4 { get; set; } = new Pole();
+        public Pole POLE5 { get; set; } = new Pole();
+        public Pole POLE6 { get; set; } = new Pole();
+        public Pole POLE7 { get; set; } = new Pole();
+        public Pole POLE8 { get; set; } = new Pole();
+        public Pole POLE9 { get; set; } = new Pole();
+        public Pole POLE10 { get; set; } = new Pole();
 
         /// <summary>
         /// The tagName argument is not used; routing depends only on the names of the child nodes.

@@ -1,4 +1,4 @@
-using PriveTec.ImportWFMag._dodatek.Utils;
+using PriveTec.ImporterOptima._config.model;
 
 namespace PriveTec.ImportWFMag._dodatek._config
 {

@@ -67,7 +67,12 @@ namespace PriveTec.ImporterOptima._config.model
             [Model.TypFiltraOptimaPlatnosc("enova365erpitImportertOptimaMapPlatWFMagOptima_JSON", typeof(ArrayListOPTIMAEwaTxt))]
             [Model.TypFiltraOptimaDefinicja("enova365erpitImporterDefinicjaEwaTxtOptima_JSON", typeof(ArrayListDefMapOPTIMAEwaTxt))]
             [Model.NazwaPlikuKonfiguracyjnego("PridarexImporterEwaTxt")]
-            EwaTxtOptima
+            EwaTxtOptima,
+
+            [Model.TypFiltraOptimaPlatnosc("enova365erpitImportertOptimaMapPlatImportWFMag_JSON", typeof(ArrayListOPTIMAWFMag))]
+            [Model.TypFiltraOptimaDefinicja("enova365erpitImporterDefinicjaImportWFMag_JSON", typeof(ArrayListDefMapOPTIMAWFMag))]
+            [Model.NazwaPlikuKonfiguracyjnego("PridarexImportWFMag")]
+            ImportWFMag
         }
 
         /// <summary>

@@ -1,4 +1,3 @@
-using PriveTec.ImporterOptima.Common;
 using PriveTec.ImporterOptima.Model;
 using Soneta.Kasa;
 using System;
@@ -216,10 +215,16 @@ namespace PriveTec.ImporterOptima._config.model
         private static string PobierzJSON(Soneta.Business.Session session,
                     EnumTools.FiltryImporteraOptima filter)
         {
+            return PobierzJSON(session, TypFiltraOptimaPlatnoscAttribute.GetFromEnum(filter).FilePath);
+        }
+
+        /// <summary>
+        /// Also reads the definition mappings, which are stored the same way under their own path.
+        /// </summary>
+        internal static string PobierzJSON(Soneta.Business.Session session, string path)
+        {
             string _JSON = "";
 
-            TypFiltraOptimaPlatnoscAttribute atr = TypFiltraOptimaPlatnoscAttribute.GetFromEnum(filter);
-           string path = atr.FilePath;
             try
             {
                 var sp = session.Login.StorageProvider;
@@ -240,8 +245,11 @@ namespace PriveTec.ImporterOptima._config.model
         private static bool ZapiszJSON(Soneta.Business.Session session, string JSON,
             EnumTools.FiltryImporteraOptima filter)
         {
-            TypFiltraOptimaPlatnoscAttribute atr = TypFiltraOptimaPlatnoscAttribute.GetFromEnum(filter);
-            string path = atr.FilePath;
+            return ZapiszJSON(session, JSON, TypFiltraOptimaPlatnoscAttribute.GetFromEnum(filter).FilePath);
+        }
+
+        internal static bool ZapiszJSON(Soneta.Business.Session session, string JSON, string path)
+        {
             try
             {
                 var sp = session.Login.StorageProvider;

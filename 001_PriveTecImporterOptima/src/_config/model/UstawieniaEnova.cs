@@ -3,13 +3,8 @@ using System.Collections.Generic;
 using Soneta.Core;
 using Soneta.Business;
 using Soneta.Kasa;
-using Soneta.Handel;
-using Soneta.EwidencjaVAT;
-using Soneta.Ksiega;
-using Soneta.EwidencjaVAT.Zaawansowane;
 using PriveTec.ImporterOptima._config.model.UstawEnovaExt;
-using Soneta.Business.Db;
-using PriveTec.ImporterOptima.EnumTools;
+using static PriveTec.ImporterOptima._config.model.EnumTools;
 using PriveTec.ImporterOptima._config.model.mapowanieDefinicje;
 
 namespace PriveTec.ImporterOptima._config.model

@@ -1,7 +1,6 @@
 using Soneta.Business;
 using Soneta.Config;
 using Soneta.Core;
-using Soneta.Handel;
 using Soneta.Types;
 
 namespace PriveTec.ImporterOptima.Importery.BSOPT._config

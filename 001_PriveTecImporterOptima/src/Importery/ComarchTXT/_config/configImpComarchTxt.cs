@@ -3,9 +3,6 @@ using PriveTec.ImporterOptima._config.model;
 using Soneta.Business;
 using Soneta.Config;
 using Soneta.CRM;
-using Soneta.Handel;
-using Soneta.Kadry;
-using Soneta.Ksiega;
 
 namespace PriveTec.ImporterOptima.Importery.ComarchTXT._config
 {

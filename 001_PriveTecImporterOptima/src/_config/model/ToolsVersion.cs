@@ -2,7 +2,7 @@ using System;
 using System.Diagnostics;
 using System.Reflection;
 
-namespace PriveTec.ImportWFMag._dodatek.Utils
+namespace PriveTec.ImporterOptima._config.model
 {
     public class ToolsVersion
     {
@@ -21,6 +21,8 @@ namespace PriveTec.ImportWFMag._dodatek.Utils
             }
         }
         public static string PobierzWersje() => "Wersja: " + Version;
+
+        public static string PobierzCopyrigth() => Assembly.GetExecutingAssembly().GetCustomAttribute<AssemblyCopyrightAttribute>()?.Copyright;
 
         public static string PobierzDateKompilacji(bool OnlyNumber = false)
         {
