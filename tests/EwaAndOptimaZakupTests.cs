@@ -1,0 +1,84 @@
+using System.Collections.Generic;
+using System.Linq;
+using PriveTec.ImporterOptima;
+using PriveTec.ImporterOptima._config;
+using PriveTec.ImporterOptima.ImportO;
+using PriveTec.ImporterOptima.Importery.Ewa;
+using PriveTec.ImporterOptima.Importery.Ewa.Model;
+using PriveTec.ImporterOptima.Model;
+using Soneta.Business;
+using Soneta.Core;
+using Soneta.CRM;
+using Xunit;
+using static PriveTec.ImporterOptima._config.model.EnumTools;
+
+namespace PriveTec.Tests
+{
+    public class EwaAndOptimaZakupTests
+    {
+        [Fact]
+        public void EwaFileGivesItsRegisters()
+        {
+            var ewa = EwaModel.ImportEwaList(Host.Dane("ewa.txt"));
+            var konwerter = new KonwerterEwaTxt();
+
+            var s = konwerter.KonwertujDoRejestrSprzedazy(ewa).Single();
+            Assert.Equal(("EW/1/2026", "DELTA", "Krótka", "9", "8880000004"), (s.NUMER, s.PODMIOT, s.ULICA, s.NR_DOMU, s.NIP));
+            Assert.Equal(new[] { ("23", "opodatkowana", "200.00", "46.00"), ("8", "opodatkowana", "100.00", "8.00") },
+                s.POZYCJE.Select(p => (p.STAWKA_VAT, p.STATUS_VAT, p.NETTO, p.VAT)));
+            var ps = s.PLATNOSCI.Single();
+            Assert.Equal(("246,00", "2026-11-26", "przychód"), (ps.KWOTA_PLAT, ps.TERMIN_PLAT, ps.KIERUNEK));
+
+            // No rate with VAT above zero: the placeholder line, and the payment from it.
+            var z = konwerter.KonwertujDoRejestrZakupu(ewa).Single();
+            Assert.Equal(("EZ/5/2026", "13.11.2026 00:00:00"), (z.NUMER, z.DATA_WYSTAWIENIA));
+            Assert.Equal(("0", "nie podlega", "1.00", "0.0"), z.POZYCJE.Select(p => (p.STAWKA_VAT, p.STATUS_VAT, p.NETTO, p.VAT)).Single());
+            Assert.Equal(("1,00", "rozchód"), (z.PLATNOSCI.Single().KWOTA_PLAT, z.PLATNOSCI.Single().KIERUNEK));
+
+            Assert.Equal(new[] { ("DELTA", "Delta Sp. j.", "Gdańsk"), ("EPSI", "Epsilon SA", "Łódź") },
+                konwerter.KonwertujKontrahent(ewa).Select(k => (k.AKRONIM, k.GetNazwaKontrahenta, k.GetMiejscowosc)));
+        }
+
+        [Fact]
+        public void EwaFilterSavesContractorsAndItsRegistersBecomeDocuments()
+        {
+            var login = new Login();
+            var filtr = new ImporterEwaTxt { Login = login, Session = login.CreateSession(false, true) };
+            var plik = new NamedStream("ewa.txt", System.Text.Encoding.UTF8.GetBytes(Host.Dane("ewa.txt")));
+
+            var pytanie = (QueryContextInformation)((QueryContextInformation)filtr.CreateReader10()).Answer(plik);
+
+            Assert.Equal(typeof(ImportOptimaParamsEwaTxt), pytanie.Type);
+            var kontrahenci = CRMModule.GetInstance(login.CreateSession(true, false)).Kontrahenci;
+            Assert.All(new[] { "DELTA", "EPSI" }, kod => Assert.NotNull(kontrahenci.WgKodu[kod]));
+
+            // Past ImportWithParamsEwaTxt's licence check.
+            var ewa = EwaModel.ImportEwaList(Host.Dane("ewa.txt"));
+            var konwerter = new KonwerterEwaTxt();
+            var rejestry = konwerter.KonwertujDoRejestrSprzedazy(ewa).Select(r => new RejestrIO(r)).Concat(konwerter.KonwertujDoRejestrZakupu(ewa).Select(r => new RejestrIO(r))).ToList();
+            var session = login.CreateSession(false, true);
+            var import = new FileImportOptima { Session = session, Params = new ImportOptimaParamsEwaTxt(pytanie.Context) };
+            var stats = new ImportOptimaImportStat();
+            new ImportOptimaXmlDocument(import).Save(stats, rejestry, konwerter.KonwertujKontrahent(ewa));
+
+            var dok = CoreModule.GetInstance(login.CreateSession(true, false)).DokEwidencja.ToArray();
+            Assert.Equal(new[] { ("EW/1/2026", "DELTA", 354m), ("EZ/5/2026", "EPSI", 1m) },
+                dok.Select(d => (d.NumerDokumentu, d.Podmiot.Kod, d.Elementy.Sum(e => e.Netto + e.VAT))));
+            Assert.Equal((2, 0), (stats.Documents, stats.Pracownicy));
+        }
+
+        [Fact]
+        public void OptimaZakupParametersTakeTheCompanyNipAndTheStoredSupplier()
+        {
+            var session = new Login().CreateSession(false, true);
+            var dostawca = new Kontrahent { Kod = "DOST" };
+            CRMModule.GetInstance(session).Kontrahenci.AddRow(dostawca);
+            Host.Ustaw(session, FiltryImporteraOptima.OptimaZakup, configImpOptimaV.nazwaDefaultKontrahentZakupowyKod, "DOST");
+
+            var p = new ImportOptimaParamsOptimaZakup(session.GetEmptyContext());
+
+            Assert.Equal(("1234563218", dostawca, true), (p.SzukanyNIP, p.KontrahentZakupowy, p.ImportZakup));
+            Assert.Contains(dostawca, p.GetListKontrahentZakupowy());
+        }
+    }
+}
