@@ -560,7 +560,10 @@ namespace PriveTec.ImportWFMag._dodatek.Tool
             {
               pozDok.STAWKA_VAT = pozycja.KOD_VAT;
               pozDok.STATUS_VAT = "opodatkowana";
-
+            }
+            // ZW and NP lines carry their amounts as the taxable ones do.
+            if (pozycja.KOD_VAT != "OO")
+            {
               if (DataConverter.SprawdzCzyPustaKwota(pozycja.WARTOSCI_POZYCJI.WARTOSC_NETTO_WALUTA))
               {
                 pozDok.NETTO = pozycja.WARTOSCI_POZYCJI.WARTOSC_NETTO;
