@@ -42,11 +42,11 @@ namespace Soneta.Business
 
         public Login()
         {
-            ConfigSession = new Session(this, "Config");
+            ConfigSession = new Session(this);
             Seed.Load(this);
         }
 
-        public Session CreateSession(bool readOnly, bool config, string name = null) => new Session(this, name);
+        public Session CreateSession(bool readOnly, bool config, string name = null) => new Session(this);
     }
 
     public class Session : IDisposable
@@ -54,14 +54,9 @@ namespace Soneta.Business
         internal readonly List<Row> Added = new List<Row>();
         private readonly Dictionary<Type, Module> modules = new Dictionary<Type, Module>();
 
-        internal Session(Login login, string name)
-        {
-            Login = login;
-            Name = name;
-        }
+        internal Session(Login login) => Login = login;
 
         public Login Login { get; }
-        public string Name { get; }
 
         internal IEnumerable<T> Rows<T>() where T : Row => Login.Rows.Concat(Added).OfType<T>();
 

@@ -5,7 +5,7 @@ using System.Collections;
 
 namespace Soneta.Business.UI
 {
-    public enum MessageBoxInformationType { None, Information, Warning, Error }
+    public enum MessageBoxInformationType { None, Warning, Error }
 
     public class MessageBoxInformation
     {
