@@ -228,13 +228,7 @@ namespace Soneta.Business
         public Session Session { get; private set; }
         public Login Login => Session?.Login;
 
-        public Context Clone(Session session)
-        {
-            var cx = new Context { Session = session };
-            foreach (var v in values)
-                cx.values[v.Key] = v.Value;
-            return cx;
-        }
+        public Context Clone(Session session) => new Context { Session = session };
 
         public object this[Type type]
         {
