@@ -24,12 +24,13 @@ namespace PriveTec.Tests
 
             var s = konwerter.KonwertujDoRejestrSprzedazy(ewa).Single();
             Assert.Equal(("EW/1/2026", "DELTA", "Krótka", "9", "8880000004"), (s.NUMER, s.PODMIOT, s.ULICA, s.NR_DOMU, s.NIP));
-            Assert.Equal(new[] { ("23", "opodatkowana", "200.00", "46.00"), ("8", "opodatkowana", "100.00", "8.00") },
+            // The exempt group is kept; the all-zero groups give no line; the payment is the lines' gross sum.
+            Assert.Equal(new[] { ("23", "opodatkowana", "200.00", "46.00"), ("8", "opodatkowana", "100.00", "8.00"), ("zw", "zwolniona", "30.00", "0.00") },
                 s.POZYCJE.Select(p => (p.STAWKA_VAT, p.STATUS_VAT, p.NETTO, p.VAT)));
             var ps = s.PLATNOSCI.Single();
-            Assert.Equal(("246,00", "2026-11-26", "przychód"), (ps.KWOTA_PLAT, ps.TERMIN_PLAT, ps.KIERUNEK));
+            Assert.Equal(("384,00", "2026-11-26", "przychód"), (ps.KWOTA_PLAT, ps.TERMIN_PLAT, ps.KIERUNEK));
 
-            // No rate with VAT above zero: the placeholder line, and the payment from it.
+            // Only all-zero groups: the placeholder line, and the payment from it.
             var z = konwerter.KonwertujDoRejestrZakupu(ewa).Single();
             Assert.Equal(("EZ/5/2026", "13.11.2026 00:00:00"), (z.NUMER, z.DATA_WYSTAWIENIA));
             Assert.Equal(("0", "nie podlega", "1.00", "0.0"), z.POZYCJE.Select(p => (p.STAWKA_VAT, p.STATUS_VAT, p.NETTO, p.VAT)).Single());
@@ -43,10 +44,7 @@ namespace PriveTec.Tests
         public void EwaFilterSavesContractorsAndItsRegistersBecomeDocuments()
         {
             var login = new Login();
-            var filtr = new ImporterEwaTxt { Login = login, Session = login.CreateSession(false, true) };
-            var plik = new NamedStream("ewa.txt", System.Text.Encoding.UTF8.GetBytes(Host.Dane("ewa.txt")));
-
-            var pytanie = (QueryContextInformation)((QueryContextInformation)filtr.CreateReader10()).Answer(plik);
+            var pytanie = Host.KrokPliku(new ImporterEwaTxt { Login = login }, "ewa.txt");
 
             Assert.Equal(typeof(ImportOptimaParamsEwaTxt), pytanie.Type);
             var kontrahenci = CRMModule.GetInstance(login.CreateSession(true, false)).Kontrahenci;
@@ -55,15 +53,11 @@ namespace PriveTec.Tests
             // Past ImportWithParamsEwaTxt's licence check.
             var ewa = EwaModel.ImportEwaList(Host.Dane("ewa.txt"));
             var konwerter = new KonwerterEwaTxt();
-            var rejestry = konwerter.KonwertujDoRejestrSprzedazy(ewa).Select(r => new RejestrIO(r)).Concat(konwerter.KonwertujDoRejestrZakupu(ewa).Select(r => new RejestrIO(r))).ToList();
-            var session = login.CreateSession(false, true);
-            var import = new FileImportOptima { Session = session, Params = new ImportOptimaParamsEwaTxt(pytanie.Context) };
-            var stats = new ImportOptimaImportStat();
-            new ImportOptimaXmlDocument(import).Save(stats, rejestry, konwerter.KonwertujKontrahent(ewa));
+            var rejestry = konwerter.KonwertujDoRejestrSprzedazy(ewa).Select(r => new RejestrIO(r)).Concat(konwerter.KonwertujDoRejestrZakupu(ewa).Select(r => new RejestrIO(r)));
+            var stats = Host.ZaLicencja(login, new ImportOptimaParamsEwaTxt(pytanie.Context), rejestry, konwerter.KonwertujKontrahent(ewa));
 
-            var dok = CoreModule.GetInstance(login.CreateSession(true, false)).DokEwidencja.ToArray();
-            Assert.Equal(new[] { ("EW/1/2026", "DELTA", 354m), ("EZ/5/2026", "EPSI", 1m) },
-                dok.Select(d => (d.NumerDokumentu, d.Podmiot.Kod, d.Elementy.Sum(e => e.Netto + e.VAT))));
+            Assert.Equal(new[] { ("EW/1/2026", "DELTA", 384m), ("EZ/5/2026", "EPSI", 1m) },
+                Host.Dokumenty(login).Select(d => (d.NumerDokumentu, d.Podmiot.Kod, d.Elementy.Sum(e => e.Netto + e.VAT))));
             Assert.Equal((2, 0), (stats.Documents, stats.Pracownicy));
         }
 

@@ -36,8 +36,6 @@ namespace PriveTec.Tests
             return (login, stats);
         }
 
-        private static DokEwidencji[] Dokumenty(Login login) => CoreModule.GetInstance(login.CreateSession(true, false)).DokEwidencja.ToArray();
-
         [Fact]
         public void ImportsContractorsAndOneDocumentPerRegister()
         {
@@ -49,7 +47,7 @@ namespace PriveTec.Tests
             Assert.Equal(Wojewodztwa.mazowieckie, alfa.Adres.Wojewodztwo);
             Assert.Equal(RodzajPodmiotu.Krajowy, alfa.RodzajPodmiotu);
 
-            var dok = Dokumenty(login);
+            var dok = Host.Dokumenty(login);
             Assert.Equal(2, dok.Length);
             var s = dok.Single(d => d.Typ == TypDokumentu.SprzedażEwidencja);
             Assert.Equal("FS 1/2026", s.NumerDokumentu);
@@ -100,7 +98,7 @@ namespace PriveTec.Tests
             var (_, stats) = Importuj(Host.Dane("optima.xml"), login: login);
 
             Assert.Equal((0, 0, 2, 1), (stats.Pracownicy, stats.Documents, stats.Duplicates, stats.DuplicatesP));
-            Assert.Equal(2, Dokumenty(login).Length);
+            Assert.Equal(2, Host.Dokumenty(login).Length);
             Assert.Equal(2, CRMModule.GetInstance(login.CreateSession(true, false)).Kontrahenci.Count());
         }
 
@@ -121,7 +119,7 @@ namespace PriveTec.Tests
                 }, s, FiltryImporteraOptima.StandardOptima);
             });
 
-            Assert.Equal(new[] { sprzedaz, zakup }, Dokumenty(login).Select(d => d.NumerDokumentu));
+            Assert.Equal(new[] { sprzedaz, zakup }, Host.Dokumenty(login).Select(d => d.NumerDokumentu));
         }
 
         [Fact]
@@ -150,8 +148,8 @@ namespace PriveTec.Tests
             {
                 ("FS K", "SPK", "korekta sprzedaż", "FS 0"), ("FS Z", "SPZAL", "zaliczka sprzedaż", null), ("FS E", "SPE", "Eksport do USA", null),
                 ("FS O", "SPO", "sprzedaż", null), ("FS W", "SPI", "sprzedaż", null), ("FZ K", "ZRK", "korekta zakup", null),
-            }, Dokumenty(login).Select(d => (d.NumerDokumentu, d.Definicja.Symbol, d.Opis, d.KorektaNumer)));
-            Assert.All(Dokumenty(login), d => Assert.Equal(Date.Today.ToString(), d.DataWplywu.ToString()));
+            }, Host.Dokumenty(login).Select(d => (d.NumerDokumentu, d.Definicja.Symbol, d.Opis, d.KorektaNumer)));
+            Assert.All(Host.Dokumenty(login), d => Assert.Equal(Date.Today.ToString(), d.DataWplywu.ToString()));
         }
 
         [Fact]
@@ -163,7 +161,7 @@ namespace PriveTec.Tests
                 Ustaw(s, configImpOptimaV.nazwadefDokS_General, "SPI");
             });
 
-            Assert.Equal(new[] { ("SPI", "sprzedaż"), ("SPI", "sprzedaż") }, Dokumenty(login).Select(d => (d.Definicja.Symbol, d.Opis)));
+            Assert.Equal(new[] { ("SPI", "sprzedaż"), ("SPI", "sprzedaż") }, Host.Dokumenty(login).Select(d => (d.Definicja.Symbol, d.Opis)));
         }
 
         [Fact]
@@ -173,7 +171,7 @@ namespace PriveTec.Tests
                 s => Ustaw(s, configImpOptimaV.nazwadefDokS_EKSPORT, "NIEMA"));
 
             Assert.Equal((1, 1), (stats.Errors, stats.Documents));
-            Assert.Equal("FS 2", Dokumenty(login).Single().NumerDokumentu);
+            Assert.Equal("FS 2", Host.Dokumenty(login).Single().NumerDokumentu);
         }
 
         [Fact]
@@ -197,7 +195,7 @@ namespace PriveTec.Tests
                 }, s, FiltryImporteraOptima.StandardOptima);
             });
 
-            var dok = Dokumenty(login);
+            var dok = Host.Dokumenty(login);
             var s = dok.Single(d => d.Typ == TypDokumentu.SprzedażEwidencja);
             Assert.Equal(new[] { (StatusVAT.Opodatkowana, 23m, 200m, 46m), (StatusVAT.Zwolniona, 0m, 10m, 0m) }, s.Elementy.Select(e => (e.Status, e.Stawka, e.Netto, e.VAT)));
             Assert.Equal(povat, s.DefinicjaPOVAT.Guid);
@@ -245,7 +243,7 @@ namespace PriveTec.Tests
 
             new ImportOptimaXmlDocument(filter).Save(stats, new List<RejestrIO> { rejestr }, new List<KontrahentXML> { kontrahent });
 
-            var dok = Dokumenty(login).Single();
+            var dok = Host.Dokumenty(login).Single();
             Assert.Equal(("L 1", "KAPPA", "sprzedaż " + filtr, "2026-11-03"), (dok.NumerDokumentu, dok.Podmiot.Kod, dok.Opis, dok.DataDokumentu.ToString()));
             Assert.Equal((1, 0), (stats.Documents, stats.Pracownicy));
         }

@@ -86,12 +86,13 @@ namespace PriveTec.ImporterOptima.Model
                 dok.DefinicjaPOVAT = sprzedaz ? naglowek.cDefinicjaPOVAT : naglowek.cDefinicjaPOVAT_Z;
 
             // A line without a VAT status is an empty rate group of the source and gives no line.
+            // An exempt line's rate is 0, whatever code the source gives it (e.g. "zw").
             foreach (PozycjeXML p in (r.POZYCJE ?? new List<PozycjeXML>()).Where(p => !string.IsNullOrEmpty(p.STATUS_VAT)))
             {
                 ElemEwidencjiVAT elem = new ElemEwidencjiVAT
                 {
                     Status = Status(p.STATUS_VAT),
-                    Stawka = Kwota(p.STAWKA_VAT),
+                    Stawka = Status(p.STATUS_VAT) == StatusVAT.Zwolniona ? 0 : Kwota(p.STAWKA_VAT),
                     Netto = Kwota(Pierwszy(p.NETTO_SYS, p.NETTO)),
                     VAT = Kwota(Pierwszy(p.VAT_SYS, p.VAT)),
                     Rodzaj = (p.RODZAJ_SPRZEDAZY ?? "").ToLower().StartsWith("us") ? RodzajVAT.Usługi : RodzajVAT.Towary

@@ -103,10 +103,10 @@ namespace PriveTec.ImporterOptima.Importery.Ewa.Model
                     var netto = stawkaAr[1];
                     var vat = stawkaAr[2];
 
-                    // A rate line is kept only when its VAT is above zero, so zero-VAT rates with
-                    // a net amount are dropped. The dot is turned into a comma, so the parse
-                    // expects a culture whose decimal separator is a comma.
-                    if (decimal.Parse(vat.Replace('.', ',')) > 0)
+                    // A rate line is kept when its net or VAT is not zero, so an all-zero group
+                    // gives none. The dot is turned into a comma, so the parse expects a culture
+                    // whose decimal separator is a comma.
+                    if (decimal.Parse(netto.Replace('.', ',')) != 0 || decimal.Parse(vat.Replace('.', ',')) != 0)
                     {
                         PozycjeXML pozycja = new PozycjeXML
                         {
@@ -139,11 +139,9 @@ namespace PriveTec.ImporterOptima.Importery.Ewa.Model
                 }
 
 
-                // The payment is built from the first line item only, not the sum of all items.
-                // Net 100.00 and VAT 23.00 on the first item give a payment of 123.00 even if more
-                // items follow.
-                decimal vatPlatnosci = decimal.Parse(sprzedazyVat.POZYCJE[0].VAT.Replace('.', ','));
-                decimal nettoPlatnosci = decimal.Parse(sprzedazyVat.POZYCJE[0].NETTO.Replace('.', ','));
+                // The payment is the gross sum of all line items.
+                decimal vatPlatnosci = sprzedazyVat.POZYCJE.Sum(p => decimal.Parse(p.VAT.Replace('.', ',')));
+                decimal nettoPlatnosci = sprzedazyVat.POZYCJE.Sum(p => decimal.Parse(p.NETTO.Replace('.', ',')));
 
                 sprzedazyVat.PLATNOSCI.Add(new PlatnosciXML
                 {
@@ -211,7 +209,7 @@ namespace PriveTec.ImporterOptima.Importery.Ewa.Model
                     var netto = stawkaAr[1];
                     var vat = stawkaAr[2];
 
-                    if (decimal.Parse(vat.Replace('.', ',')) > 0)
+                    if (decimal.Parse(netto.Replace('.', ',')) != 0 || decimal.Parse(vat.Replace('.', ',')) != 0)
                     {
                         PozycjeXML pozycja = new PozycjeXML
                         {
@@ -242,9 +240,9 @@ namespace PriveTec.ImporterOptima.Importery.Ewa.Model
                 }
 
 
-                // As in sales, only the first line item sets the payment amount.
-                decimal vatPlatnosci = decimal.Parse(sprzedazyVat.POZYCJE[0].VAT.Replace('.', ','));
-                decimal nettoPlatnosci = decimal.Parse(sprzedazyVat.POZYCJE[0].NETTO.Replace('.', ','));
+                // As in sales, the payment is the gross sum of all line items.
+                decimal vatPlatnosci = sprzedazyVat.POZYCJE.Sum(p => decimal.Parse(p.VAT.Replace('.', ',')));
+                decimal nettoPlatnosci = sprzedazyVat.POZYCJE.Sum(p => decimal.Parse(p.NETTO.Replace('.', ',')));
 
                 sprzedazyVat.PLATNOSCI.Add(new PlatnosciXML
                 {
