@@ -113,11 +113,10 @@ namespace PriveTec.ImporterOptima.Importery.ComarchTXT.Model
                 }
                 #endregion
 
-                // A single payment for the full BRUTTO amount. TERMIN is passed in its raw form
-                // here, while the entry's own TERMIN is parsed as yy/MM/dd.
+                // A single payment for the full BRUTTO amount, due on TERMIN read as yy/MM/dd.
                 sprzedaz.PLATNOSCI.Add(new PlatnosciXML() 
                 { 
-                    TERMIN_PLAT = comarch.TERMIN,
+                    TERMIN_PLAT = comarch.TERMIN.ParseToDateTimeOptima("yy/MM/dd").ToString("yyyy-MM-dd"),
                     FORMA_PLATNOSCI_PLAT = comarch.PLATNOSC,
                     KWOTA_PLAT = comarch.BRUTTO,
                     KWOTA_PLN_PLAT = comarch.BRUTTO,
@@ -131,8 +130,8 @@ namespace PriveTec.ImporterOptima.Importery.ComarchTXT.Model
         }
 
         /// <summary>
-        /// Same mapping as the sales register but for GRUPA "ZAKUP". TERMIN stays unparsed, and the
-        /// payment direction is rozchód.
+        /// Same mapping as the sales register but for GRUPA "ZAKUP". The entry's TERMIN stays
+        /// unparsed, and the payment direction is rozchód.
         /// </summary>
         public List<RejestrZakupuVatXML> KonwertujDoRejestrZakupu(List<ComarchModel> comarchList)
         {
@@ -197,7 +196,7 @@ namespace PriveTec.ImporterOptima.Importery.ComarchTXT.Model
 
                 zakup.PLATNOSCI.Add(new PlatnosciXML()
                 {
-                    TERMIN_PLAT = comarch.TERMIN,
+                    TERMIN_PLAT = comarch.TERMIN.ParseToDateTimeOptima("yy/MM/dd").ToString("yyyy-MM-dd"),
                     FORMA_PLATNOSCI_PLAT = comarch.PLATNOSC,
                     KWOTA_PLAT = comarch.BRUTTO,
                     KWOTA_PLN_PLAT = comarch.BRUTTO,
