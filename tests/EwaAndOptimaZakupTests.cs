@@ -1,13 +1,10 @@
-using System.Collections.Generic;
 using System.Linq;
-using PriveTec.ImporterOptima;
 using PriveTec.ImporterOptima._config;
 using PriveTec.ImporterOptima.ImportO;
 using PriveTec.ImporterOptima.Importery.Ewa;
 using PriveTec.ImporterOptima.Importery.Ewa.Model;
 using PriveTec.ImporterOptima.Model;
 using Soneta.Business;
-using Soneta.Core;
 using Soneta.CRM;
 using Xunit;
 using static PriveTec.ImporterOptima._config.model.EnumTools;
