@@ -33,8 +33,9 @@ namespace PriveTec.Tests
             Assert.Equal(("0", "nie podlega", "1.00", "0.0"), z.POZYCJE.Select(p => (p.STAWKA_VAT, p.STATUS_VAT, p.NETTO, p.VAT)).Single());
             Assert.Equal(("1,00", "rozchód"), (z.PLATNOSCI.Single().KWOTA_PLAT, z.PLATNOSCI.Single().KIERUNEK));
 
-            Assert.Equal(new[] { ("DELTA", "Delta Sp. j.", "Gdańsk"), ("EPSI", "Epsilon SA", "Łódź") },
-                konwerter.KonwertujKontrahent(ewa).Select(k => (k.AKRONIM, k.GetNazwaKontrahenta, k.GetMiejscowosc)));
+            // A street of two words keeps both.
+            Assert.Equal(new[] { ("DELTA", "Delta Sp. j.", "Krótka", "9", "Gdańsk"), ("EPSI", "Epsilon SA", "Plac Wolności", "1", "Łódź") },
+                konwerter.KonwertujKontrahent(ewa).Select(k => (k.AKRONIM, k.GetNazwaKontrahenta, k.ADRESY[0].ULICA, k.ADRESY[0].NR_DOMU, k.GetMiejscowosc)));
         }
 
         [Fact]

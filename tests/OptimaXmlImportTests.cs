@@ -43,7 +43,7 @@ namespace PriveTec.Tests
 
             var alfa = CRMModule.GetInstance(login.CreateSession(true, false)).Kontrahenci.WgKodu["ALFA"];
             Assert.Equal("Alfa Spółka z o.o.", alfa.Nazwa);
-            Assert.Equal("PL525-000-00-01", alfa.EuVAT);
+            Assert.Equal("PL5250000001", alfa.EuVAT);
             Assert.Equal(Wojewodztwa.mazowieckie, alfa.Adres.Wojewodztwo);
             Assert.Equal(RodzajPodmiotu.Krajowy, alfa.RodzajPodmiotu);
 
@@ -89,6 +89,58 @@ namespace PriveTec.Tests
             var (login, _) = Importuj(xml, encoding: "windows-1250");
 
             Assert.Equal("Żółw Łódź", CRMModule.GetInstance(login.CreateSession(true, false)).Kontrahenci.WgKodu["ZOLW"].Nazwa);
+        }
+
+        [Fact]
+        public void UnreadableFileEndsTheImportWithItsError()
+        {
+            var session = new Login().CreateSession(false, true);
+            var prms = new ImportOptimaParams(session.GetEmptyContext()) { ImportSprzedaz = true };
+
+            var blad = Assert.Throws<Exception>(() => Host.Wczytaj(session, prms, Host.Plik("<ROOT><REJESTR_SPRZEDAZY_VAT>")));
+            Assert.StartsWith("Nie można wczytać pliku XML", blad.Message);
+        }
+
+        private static string Kontrahent(string akronim, string nip)
+            => $"<KONTRAHENT><AKRONIM>{akronim}</AKRONIM><ADRESY><ADRES><NAZWA1>{akronim} SA</NAZWA1><NIP>{nip}</NIP></ADRES></ADRESY></KONTRAHENT>";
+
+        [Fact]
+        public void ContractorsWithoutNipTakeTheirFileCodesUnderNipCodes()
+        {
+            void Kody(Session s)
+            {
+                Ustaw(s, configImpOptimaV.nazwaTworzeniaKoduKontrahenta, (int)MetodaTworzeniaKoduKontrahenta.PlikNIP);
+                Ustaw(s, configImpOptimaV.nazwaIdentyfikacjaKontrahenta, (int)MetodyIdentyfikacjiKontrahent.Kod);
+            }
+            var xml = Xml(Kontrahent("BEZ1", ""), Kontrahent("BEZ2", ""), Kontrahent("ZNIP", "5250000001"));
+            var (login, _) = Importuj(xml, Kody);
+            var (_, stats) = Importuj(xml, Kody, login: login);
+
+            Assert.Equal(new[] { "!INCYDENTALNY", "BEZ1", "BEZ2", "5250000001" }, CRMModule.GetInstance(login.CreateSession(true, false)).Kontrahenci.Select(k => k.Kod));
+            Assert.Equal((0, 3), (stats.Pracownicy, stats.DuplicatesP));
+        }
+
+        [Fact]
+        public void BlockedContractorGivesWayToItsReplacement()
+        {
+            var login = new Login();
+            using (var s = login.CreateSession(false, true))
+            {
+                var kontrahenci = CRMModule.GetInstance(s).Kontrahenci;
+                var nowy = new Kontrahent { Kod = "NOWY", EuVAT = "1110000011" };
+                kontrahenci.AddRow(nowy);
+                kontrahenci.AddRow(new Kontrahent { Kod = "STARY", EuVAT = "5250000001", Blokada = true, Zamiennik = nowy });
+                s.Save();
+            }
+            var (_, stats) = Importuj(Xml(Kontrahent("ALFA", "5250000001"), Sprzedaz("FS 1", "<PODMIOT>ALFA</PODMIOT>")), s =>
+            {
+                Ustaw(s, configImpOptimaV.nazwaIdentyfikacjaKontrahenta, (int)MetodyIdentyfikacjiKontrahent.Nip);
+                Ustaw(s, configImpOptimaV.nazwaZablokowaniKontrahenci, true);
+                Ustaw(s, configImpOptimaV.nazwaPowiazaniKontrahenci, true);
+            }, login: login);
+
+            Assert.Equal("NOWY", Host.Dokumenty(login).Single().Podmiot.Kod);
+            Assert.Equal((0, 1), (stats.Pracownicy, stats.DuplicatesP));
         }
 
         [Fact]

@@ -86,6 +86,11 @@ namespace PriveTec.Tests
             var d = Assert.Single(u.MapowanieDefinicjeDok);
             Assert.Equal((TypDokumentu.ZakupEwidencja, "Faktura", true), (d.Typ, d.DefinicjaNazwa, d.Uzywaj));
             Assert.Empty(UstawieniaEnova.GetInstance(session, FiltryImporteraOptima.DbfOptima, true).MapowaniePlat);
+
+            // The Comarch TXT and Ewa TXT payment mappings are kept apart.
+            foreach (var filtr in new[] { FiltryImporteraOptima.ComarchTxtOptima, FiltryImporteraOptima.EwaTxtOptima })
+                MapowaniePlatnosci2.ZapiszGrupyConfig(new System.Collections.Generic.List<MapowaniePlatnosci> { new MapowaniePlatnosci(session, filtr) { Nazwa = filtr.ToString(), SposobZaplaty = przelew } }, session, filtr);
+            Assert.Equal("ComarchTxtOptima", Assert.Single(UstawieniaEnova.GetInstance(session, FiltryImporteraOptima.ComarchTxtOptima, true).MapowaniePlat).Nazwa);
         }
 
         [Fact]
@@ -99,7 +104,7 @@ namespace PriveTec.Tests
 
             var p = new ImportOptimaParamsDBF(session.GetEmptyContext());
             Assert.Equal((true, false, false), (p.ImportSprzedaz, p.ImportZakup, p.BoolZaawansDef));
-            Assert.Equal(("SPE", "ZR", "zakup DBF"), (p.SprzedazDefinicjaPL.Symbol, p.ZakupDefinicjaPL.Symbol, p.OpisZakupPL));
+            Assert.Equal(("SPE", "ZR", "zakup DBF", "ZR"), (p.SprzedazDefinicjaPL.Symbol, p.ZakupDefinicjaPL.Symbol, p.OpisZakupPL, p.ZakupDefinicjaPL_Zaliczkowa.Symbol));
             Assert.Equal((true, false, true), (p.WidocznoscZaawansowane(), p.WidocznoscGeneral(), p.WidocznoscZaawansowaneKor()));
             Assert.Equal(new[] { "FV", "FVK" }, p.GetListSprzedazDefinicjaPL().Rows.Cast<DefinicjaDokumentu>().Select(d => d.Symbol));
             Assert.Equal(new[] { "FZ" }, p.GetListZakupDefinicjaEKSPORT_K().Rows.Cast<DefinicjaDokumentu>().Select(d => d.Symbol));

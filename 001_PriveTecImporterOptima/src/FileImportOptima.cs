@@ -70,8 +70,7 @@ namespace PriveTec.ImporterOptima
 
             ImportOptimaXmlDocument dokIO = new ImportOptimaXmlDocument(this);
 
-            // Any exception from reading or parsing is swallowed, so a bad file still reaches Save
-            // below and produces a statistics message rather than an error.
+            // An exception from reading or parsing ends the import with its message, before Save.
             try
             {
                 DokXML = dokIO.WczytajXml(namedStream);
@@ -82,10 +81,9 @@ namespace PriveTec.ImporterOptima
             }
             catch (Exception)
             {
+                throw;
             }
 
-            // Save runs even when DokXML is null, so an empty or unreadable file still returns
-            // whatever the statistics object reports.
             ImportOptimaImportStat stats = new ImportOptimaImportStat();
             dokIO.Save(stats);
             Session.Save();
@@ -261,15 +259,14 @@ namespace PriveTec.ImporterOptima
 
             ImportOptimaXmlDocument dokIO = new ImportOptimaXmlDocument(this);
 
-            // As in ImportWithParams, parse errors are swallowed; the lists then stay as the
-            // reader left them and the filter below may find nothing.
+            // As in ImportWithParams, a parse error ends the import with its message.
             try
             {
                 DokXML = dokIO.WczytajXml(namedStream);
                 if (DokXML != null)
                     dokIO.ReadXml(DokXML);
             }
-            catch { }
+            catch { throw; }
 
             // Both sides are normalised with the same FormatujNIP call, so formatting differences
             // in the number do not prevent a match.

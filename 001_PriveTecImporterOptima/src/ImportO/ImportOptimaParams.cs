@@ -97,7 +97,7 @@ namespace PriveTec.ImporterOptima.ImportO
             SprzedazDefinicjaPL_K = u.SDefinicjaPL_K;
             SprzedazDefinicjaPL_Zaliczkowa = u.SdefinicjaPL_Zaliczkowa;
             SprzedazDefinicjaPL_Zaliczkowa_K = u.SdefinicjaPL_Zaliczkowa_K;
-            ZakupDefinicjaPL_Zaliczkowa = u.SdefinicjaPL_Zaliczkowa;
+            ZakupDefinicjaPL_Zaliczkowa = u.ZDefinicjaPL;
             SprzedazDefinicjaGeneral_K = u.SDefinicjaGeneral_K;
             SprzedazDefinicjaEKSPORT_K = u.SDefinicjaEKSPORT_K;
 

@@ -87,16 +87,18 @@ namespace PriveTec.ImporterOptima.ImportO
                 }
 
             }
-            catch (Exception)
-            { }
+            catch (Exception ex)
+            {
+                throw new Exception("Nie można wczytać pliku XML: " + ex.Message, ex);
+            }
 
             return doc;
         }
 
         /// <summary>
         /// Fills the three lists from the document, limited to the sections enabled in
-        /// ImportFilter.Params. The lists are always recreated first, so a call with null Params,
-        /// or one that fails partway, leaves them empty or partial, not null.
+        /// ImportFilter.Params. The lists are always recreated first, so a call with null Params
+        /// leaves them empty, not null; a failure partway throws.
         /// </summary>
         internal void ReadXml(XmlDocument xmlDoc)
         {
@@ -230,8 +232,10 @@ namespace PriveTec.ImporterOptima.ImportO
                     }
                 }
             }
-            catch (Exception)
-            { }
+            catch (Exception ex)
+            {
+                throw new Exception("Błąd odczytu pliku XML: " + ex.Message, ex);
+            }
         }
 
         /// <summary>

@@ -422,14 +422,15 @@ namespace PriveTec.ImporterOptima.Model
 
 
         /// <summary>
-        /// Assumes ADRESY has at least one entry; ADRESY[0] is read before any count check. Returns
-        /// the incidental contractor as is, returns an existing match after counting it as a
-        /// duplicate, or adds a new row.
+        /// A contractor without addresses is given an empty list and its fields an empty address.
+        /// Returns the incidental contractor as is, returns an existing match after counting it as
+        /// a duplicate, or adds a new row.
         /// </summary>
         public Row Save(UstawieniaEnova ustEnova, Session session, ImportOptimaImportStat stats, Log importLog)
         {
             CRMModule cm = CRMModule.GetInstance(session);
-            var adres = ADRESY[0];
+            if (ADRESY == null) ADRESY = new List<AdresXML>();
+            var adres = ADRESY.Count > 0 ? ADRESY[0] : new AdresXML();
             string nazwa = string.Format("{0} {1} {2}", adres.NAZWA1, adres.NAZWA2, adres.NAZWA3).Trim();
 
             Kontrahent k = ZnajdzKontrahenta(ustEnova, session, stats, this);
@@ -514,15 +515,14 @@ namespace PriveTec.ImporterOptima.Model
                 }
                 else if (ustEnova.TworzeniaKoduKontrahenta == MetodaTworzeniaKoduKontrahenta.PlikNIP)
                 {
-                    // A missing NIP gives the code "?", so every contractor without a NIP created
-                    // under PlikNIP gets the same code.
-                    if (!string.IsNullOrEmpty(ADRESY[0].NIP))
+                    // A missing NIP gives the code from the file, as under PlikCiete.
+                    if (!string.IsNullOrEmpty(adres.NIP))
                     {
-                        k.Kod = FormatujNIP( ADRESY[0].NIP,  ADRESY[0].NIP_KRAJ, true) ;
+                        k.Kod = FormatujNIP( adres.NIP,  adres.NIP_KRAJ, true) ;
                     }
-                    else
+                    else if (!string.IsNullOrEmpty(AKRONIM))
                     {
-                        k.Kod = "?";
+                        k.Kod = Soneta.Core.Tools.Left(AKRONIM, 20);
                     }
                 }
 
@@ -799,36 +799,33 @@ namespace PriveTec.ImporterOptima.Model
         /// </summary>
         public static String FormatujNIP(String NIP, String  NIPKRAJ, bool KodKraju , bool kreski = false)
         {
-            string nipW = NIP.Replace(" ", "").Replace(".", "");
+            string nipW = (NIP ?? "").Replace(" ", "").Replace(".", "");
             if (!kreski)
             {
                 nipW = nipW.Replace("-", "").Replace("–","");
             }
             // The country is applied only when both the country and the cleaned number are
-            // non-empty. Otherwise only the cleaned number is returned. A null NIP throws at the
-            // first Replace.
+            // non-empty. Otherwise only the cleaned number is returned. A null NIP counts as empty.
             if (!string.IsNullOrEmpty(NIPKRAJ) && !String.IsNullOrEmpty(nipW))
             {
                 NIPKRAJ = NIPKRAJ.ToUpper();
 
                 if (KodKraju)
                 {
-                    // The prefix test and the concatenation use the original NIP rather than nipW,
-                    // so spaces, dots and dashes come back in the prefixed result. For NIP "12 34"
-                    // with country "de" the result is "DE12 34", not "DE1234".
-                    if (!NIP.StartsWith(NIPKRAJ))
+                    // The prefix test and the concatenation use the cleaned number, so NIP "12 34"
+                    // with country "de" gives "DE1234".
+                    if (!nipW.StartsWith(NIPKRAJ))
                     {
-                        nipW = NIPKRAJ + NIP;
+                        nipW = NIPKRAJ + nipW;
                     }
                 }
                 else
                 {
-                    // This also uses the original NIP, so stripping the prefix brings back spaces
-                    // and dashes. For "PL 123" with country "PL" the result is " 123".
-                    if (NIP.StartsWith(NIPKRAJ))
+                    // This also uses the cleaned number, so "PL 123" with country "PL" gives "123".
+                    if (nipW.StartsWith(NIPKRAJ))
                     {
                         var n = NIPKRAJ.Replace(" ", "").Length;
-                        nipW = NIP.Substring(n);
+                        nipW = nipW.Substring(n);
                     }
                 }
             }
@@ -893,8 +890,7 @@ namespace PriveTec.ImporterOptima.Model
         /// <summary>
         /// Returns the first row in the subtable, skipping blocked rows only when
         /// ZablokowaniKontrahenci is set. If nothing is found and PowiazaniKontrahenci is set, it
-        /// takes the first blocked row that has a Zamiennik. The blocked row itself is returned,
-        /// not its Zamiennik.
+        /// takes the first blocked row that has a Zamiennik, and returns that Zamiennik.
         /// </summary>
         private static Kontrahent GetKontrahentSubTable(UstawieniaEnova ustEnova, SubTable stKontrahenci)
         {
@@ -921,7 +917,7 @@ namespace PriveTec.ImporterOptima.Model
                         Kontrahent kontrZam = GetKontrahentZamiennik(KS);
                         if (kontrZam != null)
                         {
-                            kontrahent = KS;
+                            kontrahent = kontrZam;
                             break;
                         }
                     }
@@ -976,10 +972,8 @@ namespace PriveTec.ImporterOptima.Model
                 {
                     if (!string.IsNullOrEmpty(KS.AKRONIM))
                     {
-                        // Under Plik the lookup uses the full AKRONIM, while Save stores only its
-                        // first 20 characters, so an acronym longer than 20 characters does not
-                        // find the contractor Save created from it.
-                        k = cm.Kontrahenci.WgKodu[KS.AKRONIM];
+                        // Save stores the first 20 characters of AKRONIM, so the lookup uses them too.
+                        k = cm.Kontrahenci.WgKodu[kod];
                     }
                 }
             }
@@ -990,6 +984,10 @@ namespace PriveTec.ImporterOptima.Model
                     if (!string.IsNullOrEmpty(KS.ADRESY[0].NIP))
                     {
                         k = cm.Kontrahenci.WgKodu[KontrahentXML.FormatujNIP(KS.ADRESY[0].NIP, KS.ADRESY[0].NIP_KRAJ, true)];
+                    }
+                    else if (!string.IsNullOrEmpty(kod))
+                    {
+                        k = cm.Kontrahenci.WgKodu[kod];
                     }
                 }
             }

@@ -32,6 +32,9 @@ namespace PriveTec.ImporterOptima.Model {
         case "KATEGORIA_POS": KATEGORIA_POS = value; break;
         case "KOLUMNA_KPR": KOLUMNA_KPR = value; break;
         case "KOLUMNA_RYCZALT": KOLUMNA_RYCZALT = value; break;
+        case "BRUTTO": BRUTTO = value; break;
+        case "BRUTTO_SYS": BRUTTO_SYS = value; break;
+        case "BRUTTO_SYS2": BRUTTO_SYS2 = value; break;
         case "NETTO": NETTO = value; break;
         case "NETTO_SYS": NETTO_SYS = value; break;
         case "NETTO_SYS2": NETTO_SYS2 = value; break;

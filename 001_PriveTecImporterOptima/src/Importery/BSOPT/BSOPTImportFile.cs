@@ -54,8 +54,7 @@ namespace PriveTec.ImporterOptima.Importery.BSOPT
 
             this.DokXML = import.WczytajXml(namedStream);
 
-            // ReadXml is skipped when loading fails, but CtnFaktury is still read afterwards and
-            // passed to the converter.
+            // A file that cannot be loaded or read throws, so the import stops with its message.
             if (this.DokXML != null)
             {
                 import.ReadXml(this.DokXML);

@@ -38,10 +38,6 @@ namespace PriveTec.ImporterOptima._config.model
             [Model.NazwaPlikuKonfiguracyjnego("PridarexImporterOptimaWFMag")]
             WFMagOptima,
 
-            /// <summary>
-            /// The payment key here is the same string used by EwaTxtOptima, so these two variants
-            /// read and write the same stored payment mapping.
-            /// </summary>
             [Model.TypFiltraOptimaPlatnosc("enova365erpitImportertOptimaMapPlatWFMagOptima_JSON", typeof(ArrayListOPTIMAComarchTxt))]
             [Model.TypFiltraOptimaDefinicja("enova365erpitImporterDefinicjaComarchTxtOptima_JSON", typeof(ArrayListDefMapOPTIMAComarchTxt))]
             [Model.NazwaPlikuKonfiguracyjnego("PridarexImporterComarchTxt")]
@@ -64,7 +60,7 @@ namespace PriveTec.ImporterOptima._config.model
             [Model.NazwaPlikuKonfiguracyjnego("PridarexImporterBSOPT")]
             BSOPT,
 
-            [Model.TypFiltraOptimaPlatnosc("enova365erpitImportertOptimaMapPlatWFMagOptima_JSON", typeof(ArrayListOPTIMAEwaTxt))]
+            [Model.TypFiltraOptimaPlatnosc("enova365erpitImportertOptimaMapPlatEwaTxtOptima_JSON", typeof(ArrayListOPTIMAEwaTxt))]
             [Model.TypFiltraOptimaDefinicja("enova365erpitImporterDefinicjaEwaTxtOptima_JSON", typeof(ArrayListDefMapOPTIMAEwaTxt))]
             [Model.NazwaPlikuKonfiguracyjnego("PridarexImporterEwaTxt")]
             EwaTxtOptima,

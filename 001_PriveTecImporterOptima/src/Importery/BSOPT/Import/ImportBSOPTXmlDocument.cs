@@ -88,7 +88,9 @@ namespace PriveTec.ImporterOptima.Importery.BSOPT.Import
                     doc.LoadXml(xmlInput);
                 }
             }
-            catch (Exception) {}
+            catch (Exception ex) {
+                throw new Exception("Nie można wczytać pliku XML: " + ex.Message, ex);
+            }
             return doc;
         } /*WczytajXml*/
 
@@ -134,9 +136,13 @@ namespace PriveTec.ImporterOptima.Importery.BSOPT.Import
                         fakturaWiersz.GetTagNameValue(child.Name, value);
                     }
 
-                    // A line whose invoice number matches no header returns null here, and the
-                    // exception ends reading of all remaining lines silently.
+                    // A line whose invoice number matches no header is logged and skipped, and
+                    // the remaining lines are still read.
                     Dokumenty.BSOPTFakturaXML faktur = this.CtnFaktury.Find(faktura => faktura.NumerFaktury == fakturaWiersz.NumerFaktury);
+                    if (faktur == null) {
+                        importLog.WriteLine("Pozycja bez faktury: {0}", fakturaWiersz.NumerFaktury);
+                        continue;
+                    }
 
                     if (faktur.Pozycje == null)
                         faktur.Pozycje = new List<BSOPTFakturaWierszXML>();
@@ -149,7 +155,9 @@ namespace PriveTec.ImporterOptima.Importery.BSOPT.Import
                 }
 
             }
-            catch (Exception) { }
+            catch (Exception ex) {
+                throw new Exception("Błąd odczytu pliku XML: " + ex.Message, ex);
+            }
         }/*ReadXml*/   
         
     }

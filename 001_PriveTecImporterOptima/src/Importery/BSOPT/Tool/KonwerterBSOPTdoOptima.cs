@@ -1,6 +1,7 @@
 using Dokumenty = PriveTec.ImporterOptima.Importery.BSOPT.Model;
 using Xml = PriveTec.ImporterOptima.Model;
 using System.Collections.Generic;
+using System.Globalization;
 
 namespace PriveTec.ImporterOptima.Importery.BSOPT.Tool
 {
@@ -32,13 +33,13 @@ namespace PriveTec.ImporterOptima.Importery.BSOPT.Tool
                 kasy.NUMER = faktura.NumerFaktury;
                 kasy.NAZWA1 = faktura.NazwaFirmy;
 
-                // Adres is set only when the file has an Adres element, so an invoice without one
-                // throws here and aborts the whole conversion.
-                kasy.ULICA = faktura.Adres.Ulica;
-                kasy.NR_DOMU = faktura.Adres.NrDomu;
-                kasy.NR_LOKALU = faktura.Adres.NrLokalu;
-                kasy.MIASTO = faktura.Adres.Miasto;
-                kasy.KOD_POCZTOWY = faktura.Adres.KodPocztowy;
+                // Adres is set only when the file has an Adres element; an invoice without one
+                // leaves the address fields empty.
+                kasy.ULICA = faktura.Adres?.Ulica;
+                kasy.NR_DOMU = faktura.Adres?.NrDomu;
+                kasy.NR_LOKALU = faktura.Adres?.NrLokalu;
+                kasy.MIASTO = faktura.Adres?.Miasto;
+                kasy.KOD_POCZTOWY = faktura.Adres?.KodPocztowy;
                 kasy.NIP_KRAJ = faktura.NipPrefiks;
                 kasy.NIP = faktura.Nip;
 
@@ -52,8 +53,8 @@ namespace PriveTec.ImporterOptima.Importery.BSOPT.Tool
                 {
                     Xml.PozycjeXML newpozycja = new Xml.PozycjeXML();
                     // The normalised rate is written back into the source line, so the input list
-                    // is modified by this call.
-                    pozycjaBSOPT.StawkaPodatku = pozycjaBSOPT.StawkaPodatku.Trim().ToUpper();
+                    // is modified by this call. A line without a rate is read as an empty one.
+                    pozycjaBSOPT.StawkaPodatku = (pozycjaBSOPT.StawkaPodatku ?? "").Trim().ToUpper();
 
                     switch (pozycjaBSOPT.StawkaPodatku)
                     {
@@ -73,16 +74,17 @@ namespace PriveTec.ImporterOptima.Importery.BSOPT.Tool
                             break;
                     }
 
-                    // StawkaNetto is used as the net amount; quantity is not applied.
-                    newpozycja.NETTO = pozycjaBSOPT.StawkaNetto;
-                    newpozycja.NETTO_SYS = pozycjaBSOPT.StawkaNetto;
+                    // The line's net sum is its net amount; a line without one takes its unit net.
+                    string netto = string.IsNullOrEmpty(pozycjaBSOPT.SumaNetto) ? pozycjaBSOPT.StawkaNetto : pozycjaBSOPT.SumaNetto;
+                    newpozycja.NETTO = netto;
+                    newpozycja.NETTO_SYS = netto;
 
                     try
                     {
-                        // Dots become commas before parsing and commas become dots after, so this
-                        // only round-trips under a culture with a comma decimal separator.
-                        // Example: "100.00" at rate "23" gives 100 * 0.23 = "23".
-                        newpozycja.VAT_SYS = newpozycja.VAT = ((System.Convert.ToDouble(pozycjaBSOPT.StawkaNetto.Replace('.', ',')) * (System.Convert.ToDouble(newpozycja.STAWKA_VAT.Replace('.', ',')) / 100))).ToString().Replace(',', '.');
+                        // Commas become dots and both numbers are read and written with the
+                        // invariant culture, so the result does not depend on the machine's
+                        // culture. Example: "100.00" at rate "23" gives 100 * 0.23 = "23".
+                        newpozycja.VAT_SYS = newpozycja.VAT = ((System.Convert.ToDouble(netto.Replace(',', '.'), CultureInfo.InvariantCulture) * (System.Convert.ToDouble(newpozycja.STAWKA_VAT.Replace(',', '.'), CultureInfo.InvariantCulture) / 100))).ToString(CultureInfo.InvariantCulture);
                     }
                     catch (System.Exception)
                     {

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using System.Text.RegularExpressions;
 
 namespace PriveTec.ImporterOptima.Importery.ComarchTXT.Model
 {
@@ -308,13 +309,13 @@ namespace PriveTec.ImporterOptima.Importery.ComarchTXT.Model
         public string VAT_18 { get; set; }
 
         /// <summary>
-        /// Fills properties by column position. Both ',' and ';' count as separators, so a quoted
-        /// value that contains either character shifts every later column. A line with more than
-        /// 133 fields makes SetComarchProperty find no property and throw.
+        /// Fills properties by column position. Both ',' and ';' count as separators, except inside
+        /// a quoted value. A line with more than 133 fields makes SetComarchProperty find no
+        /// property and throw.
         /// </summary>
         public ComarchModel(string line)
         {
-            var values = line.Split(',', ';').ToList();
+            var values = Regex.Split(line, "[,;](?=(?:[^\"]*\"[^\"]*\")*[^\"]*$)").ToList();
             // Drops the last field, which is whatever follows the final separator. For "a,b,c,"
             // only a, b and c are kept. If a line has no trailing separator, its real last column
             // is lost.

@@ -11,7 +11,8 @@ namespace PriveTec.ImporterOptima.Importery.ComarchTXT.Model
         /// <summary>
         /// Builds one contractor per distinct K_NAZWA1. The duplicate check compares against
         /// NAZWA_SKROCONA, which is never set here, so the match depends on how KontrahentXML fills
-        /// that value. The address needs at least three space-separated words, or adres[2] throws.
+        /// that value. The address's last word is the house number and the words before it the
+        /// street, less a first word such as "ul." when there are three or more.
         /// </summary>
         public List<KontrahentXML> KonwertujKontrahent(List<ComarchModel> comarchList)
         {
@@ -31,8 +32,8 @@ namespace PriveTec.ImporterOptima.Importery.ComarchTXT.Model
                     {
                         STATUS = "aktualny",
                         NAZWA1 = comarch.K_NAZWA1 + " " + comarch.K_NAZWA2,
-                        ULICA = adres[1],
-                        NR_DOMU = adres[2],
+                        ULICA = string.Join(" ", adres.Skip(adres.Length > 2 ? 1 : 0).SkipLast(adres.Length > 1 ? 1 : 0)),
+                        NR_DOMU = adres.Length > 1 ? adres.Last() : null,
                         MIASTO = comarch.K_MIASTO,
                         KOD_POCZTOWY = comarch.K_KODP,
                         POCZTA = comarch.K_MIASTO,
@@ -47,8 +48,8 @@ namespace PriveTec.ImporterOptima.Importery.ComarchTXT.Model
 
         /// <summary>
         /// Makes one sales register entry per record whose GRUPA is exactly "SPRZEDAŻ", with the
-        /// Polish letter and case-sensitive. K_ADRES1 must contain at least two spaces, because
-        /// words 1 and 2 become street and house number; word 0 is dropped. Fewer words throw.
+        /// Polish letter and case-sensitive. K_ADRES1 is split as for the contractor: the last word
+        /// is the house number, and a first word such as "ul." is dropped from the street.
         /// </summary>
         public List<RejestrSprzedazyVatXML> KonwertujDoRejestrSprzedazy(List<ComarchModel> comarchList)
         {
@@ -74,8 +75,8 @@ namespace PriveTec.ImporterOptima.Importery.ComarchTXT.Model
                     TYP_PODMIOTU = comarch.KON.Length > 0 ? "kontrahent" : null,
                     PODMIOT = comarch.KON,
                     NAZWA1 = comarch.K_NAZWA1 + " " + comarch.K_NAZWA2,
-                    ULICA = adres[1],
-                    NR_DOMU = adres[2],
+                    ULICA = string.Join(" ", adres.Skip(adres.Length > 2 ? 1 : 0).SkipLast(adres.Length > 1 ? 1 : 0)),
+                    NR_DOMU = adres.Length > 1 ? adres.Last() : null,
                     MIASTO = comarch.K_MIASTO,
                     KOD_POCZTOWY = comarch.K_KODP,
                     POCZTA = comarch.K_MIASTO,
@@ -130,8 +131,8 @@ namespace PriveTec.ImporterOptima.Importery.ComarchTXT.Model
         }
 
         /// <summary>
-        /// Same mapping as the sales register but for GRUPA "ZAKUP". The entry's TERMIN stays
-        /// unparsed, and the payment direction is rozchód.
+        /// Same mapping as the sales register but for GRUPA "ZAKUP", into the purchase register,
+        /// and the payment direction is rozchód.
         /// </summary>
         public List<RejestrZakupuVatXML> KonwertujDoRejestrZakupu(List<ComarchModel> comarchList)
         {
@@ -143,13 +144,13 @@ namespace PriveTec.ImporterOptima.Importery.ComarchTXT.Model
                 RejestrZakupuVatXML zakup = new RejestrZakupuVatXML()
                 {
                     MODUL = "Rejestr Vat",
-                    TYP = "Modul Sprzedazy",
-                    REJESTR = "SPRZEDAZ",
+                    TYP = "Modul Zakupu",
+                    REJESTR = "ZAKUP",
 
                     DATA_WYSTAWIENIA = comarch.DATA_TR.ParseToDateTimeOptima("yy/MM/dd").ToString(),
 
                     DATA_ZAKUPU = comarch.DATA_TR.ParseToDateTimeOptima("yy/MM/dd").ToString(),
-                    TERMIN = comarch.TERMIN,
+                    TERMIN = comarch.TERMIN.ParseToDateTimeOptima("yy/MM/dd").ToString(),
                     NUMER = comarch.DOKUMENT,
                     KOREKTA = comarch.KOREKTA == "1" ? "Tak" : "Nie",
                     KOREKTA_NUMER = comarch.KOREKTA == "1" ? comarch.KOREKTA_DO : null,
@@ -157,8 +158,8 @@ namespace PriveTec.ImporterOptima.Importery.ComarchTXT.Model
                     TYP_PODMIOTU = comarch.KON.Length > 0 ? "kontrahent" : null,
                     PODMIOT = comarch.KON,
                     NAZWA1 = comarch.K_NAZWA1 + " " + comarch.K_NAZWA2,
-                    ULICA = adres[1],
-                    NR_DOMU = adres[2],
+                    ULICA = string.Join(" ", adres.Skip(adres.Length > 2 ? 1 : 0).SkipLast(adres.Length > 1 ? 1 : 0)),
+                    NR_DOMU = adres.Length > 1 ? adres.Last() : null,
                     MIASTO = comarch.K_MIASTO,
                     KOD_POCZTOWY = comarch.K_KODP,
                     POCZTA = comarch.K_MIASTO,

@@ -29,16 +29,15 @@ namespace PriveTec.ImporterOptima.Importery.Ewa.Model
                         ADRESY = new List<AdresXML>(),
                     };
 
-                    // The street field is split on single spaces; the first word is the street and
-                    // the second the house number. A field without a space makes ulica[1] throw,
-                    // and a multi-word street name loses its later words.
+                    // The street field is split on single spaces; the last word is the house number
+                    // and the words before it the street. A single word is the street alone.
                     var ulica = ewa.AdresUlica.Split(' ');
                     xml.ADRESY.Add(new AdresXML
                     {
                         STATUS = "aktualny",
                         NAZWA1 = ewa.Kontrahent,
-                        ULICA = ulica[0],
-                        NR_DOMU = ulica[1],
+                        ULICA = string.Join(" ", ulica.SkipLast(ulica.Length > 1 ? 1 : 0)),
+                        NR_DOMU = ulica.Length > 1 ? ulica.Last() : null,
                         MIASTO = ewa.AdresMiasto,
                         KOD_POCZTOWY = ewa.AdresKodPocztowy,
                         POCZTA = ewa.AdresMiasto,
@@ -81,8 +80,8 @@ namespace PriveTec.ImporterOptima.Importery.Ewa.Model
                     TYP_PODMIOTU = ewa.Kontrahent.Length > 0 ? "kontrahent" : null,
                     PODMIOT = ewa.KodKontrahenta,
                     NAZWA1 = ewa.Kontrahent,
-                    ULICA = ulica[0],
-                    NR_DOMU = ulica[1],
+                    ULICA = string.Join(" ", ulica.SkipLast(ulica.Length > 1 ? 1 : 0)),
+                    NR_DOMU = ulica.Length > 1 ? ulica.Last() : null,
                     MIASTO = ewa.AdresMiasto,
                     KOD_POCZTOWY = ewa.AdresKodPocztowy,
                     POCZTA = ewa.AdresMiasto,
@@ -175,7 +174,7 @@ namespace PriveTec.ImporterOptima.Importery.Ewa.Model
                 RejestrZakupuVatXML sprzedazyVat = new RejestrZakupuVatXML
                 {
                     MODUL = "Rejestr Vat",
-                    TYP = "Modul Sprzedazy",
+                    TYP = "Modul Zakupu",
                     REJESTR = "ZAKUP",
                     DATA_WYSTAWIENIA = Tools.ParseToDateTimeOptima(ewa.DataWystawienia, "dd-MM-yyyy").ToString(),
                     DATA_ZAKUPU = Tools.ParseToDateTimeOptima(ewa.DataWystawienia, "dd-MM-yyyy").ToString(),
@@ -187,8 +186,8 @@ namespace PriveTec.ImporterOptima.Importery.Ewa.Model
                     TYP_PODMIOTU = ewa.Kontrahent.Length > 0 ? "kontrahent" : null,
                     PODMIOT = ewa.KodKontrahenta,
                     NAZWA1 = ewa.Kontrahent,
-                    ULICA = ulica[0],
-                    NR_DOMU = ulica[1],
+                    ULICA = string.Join(" ", ulica.SkipLast(ulica.Length > 1 ? 1 : 0)),
+                    NR_DOMU = ulica.Length > 1 ? ulica.Last() : null,
                     MIASTO = ewa.AdresMiasto,
                     KOD_POCZTOWY = ewa.AdresKodPocztowy,
                     POCZTA = ewa.AdresMiasto,
