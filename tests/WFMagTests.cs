@@ -43,12 +43,29 @@ namespace PriveTec.Tests
             var korekta = sprzedaz[1];
             Assert.Equal(("KOREKTA FAKTURY SPRZEDAŻY", "Tak", "FV 9/2026"), (korekta.TYP, korekta.KOREKTA, korekta.KOREKTA_NUMER));
             Assert.Equal(("00", "odwrotne obciążenie"), korekta.POZYCJE.Select(p => (p.STAWKA_VAT, p.STATUS_VAT)).Single());
+            // A contractor without a street gives an empty address.
+            Assert.Equal(("TAU", "", "", ""), (korekta.PODMIOT, korekta.ULICA, korekta.NR_DOMU, korekta.NR_LOKALU));
             Assert.Equal(("10", "rozchód"), korekta.PLATNOSCI.Select(p => (p.KWOTA_PLAT, p.KIERUNEK)).Single());
 
-            var fz = konwerter.KonwertujDokumentDoRejestrZakupu(dokumenty, kontrahenci, artykuly).Single();
+            var zakupy = konwerter.KonwertujDokumentDoRejestrZakupu(dokumenty, kontrahenci, artykuly);
+            var fz = zakupy[0];
             Assert.Equal(("FZ 3/2026", "2026-11-01", "SIGMA", "BRAK"), (fz.NUMER, fz.DATA_ZAKUPU, fz.PODMIOT, fz.NIP));
             Assert.Equal(("00", "nie podlega", "80.00", "0"), fz.POZYCJE.Select(p => (p.STAWKA_VAT, p.STATUS_VAT, p.NETTO, p.VAT)).Single());
             Assert.Equal(("80", "rozchód"), fz.PLATNOSCI.Select(p => (p.KWOTA_PLAT, p.KIERUNEK)).Single());
+
+            // A purchase advance: codes read as in sales, OO keeps its amounts, no VAT date, and its
+            // positive settlement is paid out.
+            var zaliczka = zakupy[1];
+            Assert.Equal(("FZZ 1/2026", "Tak", null), (zaliczka.NUMER, zaliczka.ZALICZKOWA, zaliczka.DEKLARACJA_VAT7));
+            Assert.Equal(new[] { ("00", "zwolniona", "40.00", "0"), ("00", "odwrotne obciążenie", "60.00", "0") },
+                zaliczka.POZYCJE.Select(p => (p.STAWKA_VAT, p.STATUS_VAT, p.NETTO, p.VAT)));
+            Assert.Equal(("100", "rozchód"), zaliczka.PLATNOSCI.Select(p => (p.KWOTA_PLAT, p.KIERUNEK)).Single());
+            Assert.Equal("P-7", dokumenty[3].POZYCJE_DOKUMENTU.POZYCJA_DOKUMENTU[0].POLA_DODATKOWE.POLE1.WARTOSC_POLA);
+
+            // Contractors take the code the registers name them by.
+            Assert.Equal(new[] { "OMEGA", "SIGMA", "TAU" }, konwerter.KonwertujKontrahent(kontrahenci).Select(k => k.AKRONIM));
+            // A zero net gives no rate.
+            Assert.Equal(("0", "nie podlega"), (Tools.GetPozycjaXml(0, 5).STAWKA_VAT, Tools.GetPozycjaXml(0, 5).STATUS_VAT));
         }
 
         /// <summary>
@@ -144,7 +161,7 @@ namespace PriveTec.Tests
             new ImportOptimaXmlDocument(import).Save(stats, page.listaRejIO, page.listaKontr);
 
             var dokumenty = CoreModule.GetInstance(login.CreateSession(true, false)).DokEwidencja;
-            Assert.Equal(new[] { ("FV 10/2026", "OMEGA", "SPT"), ("FVK 1/2026", "TAU", "SPT"), ("FZ 3/2026", "SIG-HOST", "ZR") },
+            Assert.Equal(new[] { ("FV 10/2026", "OMEGA", "SPT"), ("FVK 1/2026", "TAU", "SPT"), ("FZ 3/2026", "SIG-HOST", "ZR"), ("FZZ 1/2026", "OMEGA", "ZR") },
                 dokumenty.Select(d => (d.NumerDokumentu, d.Podmiot.Kod, d.Definicja.Symbol)));
         }
     }

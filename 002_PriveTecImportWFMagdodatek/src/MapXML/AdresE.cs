@@ -69,7 +69,10 @@ namespace PriveTec.ImportWFMag._dodatek.MapXML
                     foreach (Match m in rxKod2.Matches(linia))
                     {
                         kodPocztowy = m.Value;
-                        miastoPoczta = linia.Replace(kodPocztowy, "").TrimStart(new char[] { ' ', ',', '.' });
+                        // As with the compact code, text before it is kept as a possible street line.
+                        int k = linia.IndexOf(kodPocztowy, 0);
+                        if (k > 0) linie2.Add(linia.Substring(0, k));
+                        miastoPoczta = linia.Substring(k).Replace(kodPocztowy, "").TrimStart(new char[] { ' ', ',', '.' });
                         miastoPoczta = miastoPoczta.TrimEnd(new char[] { ' ', ',' });
                         _czyKod = true;
                         break;

@@ -17,11 +17,12 @@ namespace PriveTec.ImportWFMag._dodatek.MapXML
 
         /// <summary>
         /// Returns a whole percent 0..99 whose rounded tax on netto equals vat, for example netto
-        /// 100, vat 23 gives 23. netto 0 makes vatProc infinite or NaN, so vatProc4 is not a usable
-        /// rate.
+        /// 100, vat 23 gives 23. netto 0 gives 0, as no rate can be read from it.
         /// </summary>
         public static int ObliczStawkaVat(double netto, double vat)
         {
+            if (netto == 0) return 0;
+
             // The ratio is only a fallback: rounding to two places and truncating can miss the
             // true rate when VAT was rounded per document.
             double vatProc = vat / netto;

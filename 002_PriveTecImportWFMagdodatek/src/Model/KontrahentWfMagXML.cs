@@ -19,7 +19,7 @@ namespace PriveTec.ImportWFMag._dodatek.Model
         public string VAT_CZYNNY { get; set; }
         public string KOD_POCZTOWY { get; set; }
         public string MIEJSCOWOSC { get; set; }
-        public string ULICA_LOKAL { get; set; }
+        public string ULICA_LOKAL { get; set; } = "";
         public string NAZWA_PELNA { get; set; }
         public string ADRES { get; set; }
         public string SYMBOL_KRAJU_KONTRAHENTA { get; set; }

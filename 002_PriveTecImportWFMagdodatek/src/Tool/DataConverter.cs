@@ -49,8 +49,8 @@ namespace PriveTec.ImportWFMag._dodatek.Tool
             if (string.IsNullOrEmpty(value))
                 return true;
 
-            // Values such as ".00", which have no integer part, count as empty.
-            if (value.StartsWith("."))
+            // Zeros with no integer part, such as ".00", count as empty; ".50" is an amount.
+            if (value.StartsWith(".") && value.TrimEnd('0') == ".")
                 return true;
 
             // Only these two zero spellings count as empty, so "0" or "0.000" are treated as

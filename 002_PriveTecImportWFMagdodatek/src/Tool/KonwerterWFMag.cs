@@ -19,9 +19,8 @@ namespace PriveTec.ImportWFMag._dodatek.Tool
       {
         KontrahentXML k = new KontrahentXML();
         k.ID_ZRODLA = wfmag.ID_KONTRAHENTA;
-        // The source ID serves as both the source key and the short name, so two contractors with
-        // the same ID collide on short name.
-        k.AKRONIM = wfmag.ID_KONTRAHENTA;
+        // The short name is the contractor's code, as the register entries' PODMIOT is.
+        k.AKRONIM = wfmag.KOD_KONTRAHENTA;
         k.RODZAJ = wfmag.getRodzaj();
         k.KRAJ_ISO = wfmag.SYMBOL_KRAJU_KONTRAHENTA;
 
@@ -134,8 +133,8 @@ namespace PriveTec.ImportWFMag._dodatek.Tool
             // match, the contractor fields on the entry stay unset.
             if (wfkon.ID_KONTRAHENTA == wfdok.NAGLOWEK_DOKUMENTU.ID_KONTRAHENTA)
             {
-              // The register's entity code comes from KOD_KONTRAHENTA, while contractor records
-              // built in KonwertujKontrahent use the ID as their short name. The two can differ.
+              // The register's entity code comes from KOD_KONTRAHENTA, the short name that
+              // KonwertujKontrahent gives the contractor.
               fs.PODMIOT = wfkon.KOD_KONTRAHENTA;
               fs.NAZWA1 = wfkon.NAZWA_PELNA;
               fs.ULICA = wfkon.getUlica();
@@ -152,11 +151,11 @@ namespace PriveTec.ImportWFMag._dodatek.Tool
             }
           }
 
-          // Descriptions longer than 80 characters are cut to the first 79. A description of
-          // exactly 80 stays whole. A null OPIS throws here.
+          // Descriptions longer than 80 characters are cut to the first 80. A null OPIS throws
+          // here.
           if (wfdok.NAGLOWEK_DOKUMENTU.OPIS.Length > 80)
           {
-            fs.OPIS = wfdok.NAGLOWEK_DOKUMENTU.OPIS.Remove(79);
+            fs.OPIS = wfdok.NAGLOWEK_DOKUMENTU.OPIS.Remove(80);
           }
           else
           {
@@ -505,7 +504,7 @@ namespace PriveTec.ImportWFMag._dodatek.Tool
 
           if (wfdok.NAGLOWEK_DOKUMENTU.OPIS.Length > 80)
           {
-            fs.OPIS = wfdok.NAGLOWEK_DOKUMENTU.OPIS.Remove(79);
+            fs.OPIS = wfdok.NAGLOWEK_DOKUMENTU.OPIS.Remove(80);
           }
           else
           {
@@ -513,9 +512,9 @@ namespace PriveTec.ImportWFMag._dodatek.Tool
           }
 
           fs.FORMA_PLATNOSCI = wfdok.NAGLOWEK_DOKUMENTU.FORMA_PLATNOSCI;
-          // Unlike the sales path, this has no guard: an empty rate list, a null date or a result
-          // shorter than seven characters throws, and the whole purchase conversion stops.
-          fs.DEKLARACJA_VAT7 = DataConverter.ClarionToDate(wfdok.VAT.STAWKA[0].DATA_VAT).Substring(0, 7);
+          // As in the sales path, an empty rate list or a missing date leaves the period unset.
+          if (wfdok.VAT.STAWKA.Count > 0 && !string.IsNullOrEmpty(wfdok.VAT.STAWKA[0].DATA_VAT))
+            fs.DEKLARACJA_VAT7 = DataConverter.ClarionToDate(wfdok.VAT.STAWKA[0].DATA_VAT).Substring(0, 7);
           if (wfdok.NAGLOWEK_DOKUMENTU.POTWIERDZONY_UE == "1")
           {
             fs.DEKLARACJA_VATUE = "Tak";
@@ -543,9 +542,8 @@ namespace PriveTec.ImportWFMag._dodatek.Tool
           {
             PozycjeXML pozDok = new PozycjeXML();
 
-            // Unlike the sales path, the code here is compared without trimming or upper-casing,
-            // so "zw" or " ZW" falls into the taxable branch. An OO line gets no rate, status or
-            // amounts here; only its sale kind can be set.
+            // As in the sales path, the code is trimmed and upper-cased in place first.
+            pozycja.KOD_VAT = pozycja.KOD_VAT.Trim().ToUpper();
             if (pozycja.KOD_VAT == "ZW")
             {
               pozDok.STAWKA_VAT = "00";
@@ -556,51 +554,53 @@ namespace PriveTec.ImportWFMag._dodatek.Tool
               pozDok.STAWKA_VAT = "00";
               pozDok.STATUS_VAT = "nie podlega";
             }
-            else if (pozycja.KOD_VAT != "OO")
+            else if (pozycja.KOD_VAT == "OO")
+            {
+              pozDok.STAWKA_VAT = "00";
+              pozDok.STATUS_VAT = "odwrotne obciążenie";
+            }
+            else
             {
               pozDok.STAWKA_VAT = pozycja.KOD_VAT;
               pozDok.STATUS_VAT = "opodatkowana";
             }
-            // ZW and NP lines carry their amounts as the taxable ones do.
-            if (pozycja.KOD_VAT != "OO")
+            // ZW, NP and OO lines carry their amounts as the taxable ones do.
+            if (DataConverter.SprawdzCzyPustaKwota(pozycja.WARTOSCI_POZYCJI.WARTOSC_NETTO_WALUTA))
             {
-              if (DataConverter.SprawdzCzyPustaKwota(pozycja.WARTOSCI_POZYCJI.WARTOSC_NETTO_WALUTA))
+              pozDok.NETTO = pozycja.WARTOSCI_POZYCJI.WARTOSC_NETTO;
+              pozDok.NETTO_SYS = pozycja.WARTOSCI_POZYCJI.WARTOSC_NETTO;
+              try
               {
-                pozDok.NETTO = pozycja.WARTOSCI_POZYCJI.WARTOSC_NETTO;
-                pozDok.NETTO_SYS = pozycja.WARTOSCI_POZYCJI.WARTOSC_NETTO;
-                try
-                {
-                  pozDok.VAT = pozDok.VAT_SYS = (Convert.ToDouble(pozycja.WARTOSCI_POZYCJI.WARTOSC_BRUTTO.Replace('.', ','))
-            - Convert.ToDouble(pozycja.WARTOSCI_POZYCJI.WARTOSC_NETTO.Replace('.', ','))).ToString().Replace(',', '.');
-                }
-                catch
-                {
-                  pozDok.VAT = null;
-                  pozDok.VAT_SYS = null;
-                }
+                pozDok.VAT = pozDok.VAT_SYS = (Convert.ToDouble(pozycja.WARTOSCI_POZYCJI.WARTOSC_BRUTTO.Replace('.', ','))
+          - Convert.ToDouble(pozycja.WARTOSCI_POZYCJI.WARTOSC_NETTO.Replace('.', ','))).ToString().Replace(',', '.');
               }
-              else
+              catch
               {
-                pozDok.NETTO = pozycja.WARTOSCI_POZYCJI.WARTOSC_NETTO_WALUTA;
-                pozDok.NETTO_SYS = pozycja.WARTOSCI_POZYCJI.WARTOSC_NETTO;
-                try
-                {
-                  pozDok.VAT = (Convert.ToDouble(pozycja.WARTOSCI_POZYCJI.WARTOSC_BRUTTO_WALUTA.Replace('.', ','))
-             - Convert.ToDouble(pozycja.WARTOSCI_POZYCJI.WARTOSC_NETTO_WALUTA.Replace('.', ','))).ToString().Replace(',', '.');
-                }
-                catch
-                {
-                  pozDok.VAT = null;
-                }
-                try
-                {
-                  pozDok.VAT_SYS = (Convert.ToDouble(pozycja.WARTOSCI_POZYCJI.WARTOSC_BRUTTO.Replace('.', ','))
-                  - Convert.ToDouble(pozycja.WARTOSCI_POZYCJI.WARTOSC_NETTO.Replace('.', ','))).ToString().Replace(',', '.');
-                }
-                catch
-                {
-                  pozDok.VAT_SYS = null;
-                }
+                pozDok.VAT = null;
+                pozDok.VAT_SYS = null;
+              }
+            }
+            else
+            {
+              pozDok.NETTO = pozycja.WARTOSCI_POZYCJI.WARTOSC_NETTO_WALUTA;
+              pozDok.NETTO_SYS = pozycja.WARTOSCI_POZYCJI.WARTOSC_NETTO;
+              try
+              {
+                pozDok.VAT = (Convert.ToDouble(pozycja.WARTOSCI_POZYCJI.WARTOSC_BRUTTO_WALUTA.Replace('.', ','))
+           - Convert.ToDouble(pozycja.WARTOSCI_POZYCJI.WARTOSC_NETTO_WALUTA.Replace('.', ','))).ToString().Replace(',', '.');
+              }
+              catch
+              {
+                pozDok.VAT = null;
+              }
+              try
+              {
+                pozDok.VAT_SYS = (Convert.ToDouble(pozycja.WARTOSCI_POZYCJI.WARTOSC_BRUTTO.Replace('.', ','))
+                - Convert.ToDouble(pozycja.WARTOSCI_POZYCJI.WARTOSC_NETTO.Replace('.', ','))).ToString().Replace(',', '.');
+              }
+              catch
+              {
+                pozDok.VAT_SYS = null;
               }
             }
             // USLUGI/TOWARY
@@ -650,18 +650,18 @@ namespace PriveTec.ImportWFMag._dodatek.Tool
 
             plat.KWOTA_PLN_PLAT = Math.Abs(Convert.ToDouble(rozlicz.KWOTA_W.Replace('.', ','))).ToString().Replace(',', '.');
             plat.KWOTA_PLAT = Math.Abs(Convert.ToDouble(rozlicz.KWOTA.Replace('.', ','))).ToString().Replace(',', '.');
-            // Purchases default to expense. For corrections and advance invoices a non-negative
-            // settlement flips the direction to income, which mirrors the sales rule.
+            // Purchases default to expense. For corrections and advance invoices a negative
+            // settlement flips the direction to income, the inverse of the sales rule.
             plat.KIERUNEK = "rozchód";
             if (wfdok.NAGLOWEK_DOKUMENTU.CZY_DOKUMENT_KOREKTY == "1" || wfdok.NAGLOWEK_DOKUMENTU.CZY_FAKTURA_ZALICZKOWA == "1")
             {
               if (Convert.ToDouble(rozlicz.KWOTA.Replace('.', ',')) < 0)
               {
-                plat.KIERUNEK = "rozchód";
+                plat.KIERUNEK = "przychód";
               }
               else
               {
-                plat.KIERUNEK = "przychód";
+                plat.KIERUNEK = "rozchód";
               }
             }
             platnosciList.Add(plat);

@@ -157,7 +157,7 @@ namespace PriveTec.ImportWFMag._dodatek.Zakładka
             XmlDocument xmlDokument = new XmlDocument();
             if (PlikNS != null)
             {
-                xmlDokument.Load(PlikNS.GetStream());
+                using (var strumien = PlikNS.GetStream()) xmlDokument.Load(strumien);
                 
             }
             else

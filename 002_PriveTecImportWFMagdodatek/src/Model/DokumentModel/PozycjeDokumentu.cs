@@ -18,9 +18,9 @@ namespace PriveTec.ImportWFMag._dodatek.Model.DokumentModel
                 PozycjaDokumentu poz = new PozycjaDokumentu();
                 foreach (XmlNode l in nodeList)
                 {
-                    // Only WARTOSCI_POZYCJI is sent down as a node list; every other child,
-                    // including POLA_DODATKOWE, goes through the string overload as inner text.
-                    if (l.Name == "WARTOSCI_POZYCJI")
+                    // WARTOSCI_POZYCJI and POLA_DODATKOWE are sent down as node lists; every other
+                    // child goes through the string overload as inner text.
+                    if (l.Name == "WARTOSCI_POZYCJI" || l.Name == "POLA_DODATKOWE")
                     {
                         poz.getTagNameValue(l.Name, l.ChildNodes);
                     }
