@@ -1,9 +1,4 @@
 using System.Xml.Serialization;
-
-
-
-
-using System.Xml.Serialization;
 using Soneta.Business;
 using Soneta.Business.UI;
 using Soneta.Types;
