@@ -75,8 +75,8 @@ namespace PriveTec.ImporterOptima.Model
             {
                 if (ADRESY.Count > 0)
                 {
-                    string nip = string.Format("{0}", ADRESY[0].KOD_POCZTOWY).Trim();
-                    return nip;
+                    string kodPocztowy = string.Format("{0}", ADRESY[0].KOD_POCZTOWY).Trim();
+                    return kodPocztowy;
                 }
                 return "";
 
@@ -88,8 +88,8 @@ namespace PriveTec.ImporterOptima.Model
             {
                 if (ADRESY.Count > 0)
                 {
-                    string nip = string.Format("{0}", ADRESY[0].MIASTO).Trim();
-                    return nip;
+                    string miejscowosc = string.Format("{0}", ADRESY[0].MIASTO).Trim();
+                    return miejscowosc;
                 }
                 return "";
 

@@ -413,7 +413,7 @@ namespace PriveTec.ImportWFMag._dodatek.Tool
     #region Dokument datatoRejestrZakupu
     public List<RejestrZakupuVatXML> KonwertujDokumentDoRejestrZakupu(List<DokumentWfMagXML> wfDokument, List<KontrahentWfMagXML> wfKontrahent, List<ArtykulWfMagXML> wfArtykul)
     {
-      List<RejestrZakupuVatXML> fsXML = new List<RejestrZakupuVatXML>();
+      List<RejestrZakupuVatXML> fzXML = new List<RejestrZakupuVatXML>();
 
       foreach (DokumentWfMagXML wfdok in wfDokument)
       {
@@ -421,120 +421,120 @@ namespace PriveTec.ImportWFMag._dodatek.Tool
         // regardless of document type.
         if (wfdok.NAGLOWEK_DOKUMENTU.ZAKUP_SPRZEDAZ.ToUpper() == "Z")
         {
-          RejestrZakupuVatXML fs = new RejestrZakupuVatXML();
+          RejestrZakupuVatXML fz = new RejestrZakupuVatXML();
 
-          fs.MODUL = "Rejestr Vat";
-          fs.TYP = "Modul Zakupu";
-          fs.REJESTR = "ZAKUP";
+          fz.MODUL = "Rejestr Vat";
+          fz.TYP = "Modul Zakupu";
+          fz.REJESTR = "ZAKUP";
 
-          fs.DATA_WYSTAWIENIA = DataConverter.ClarionToDate(wfdok.NAGLOWEK_DOKUMENTU.DATY.DATA_WYSTAWIENIA);
+          fz.DATA_WYSTAWIENIA = DataConverter.ClarionToDate(wfdok.NAGLOWEK_DOKUMENTU.DATY.DATA_WYSTAWIENIA);
           // The purchase date is taken from the export's sale-date field, since the header has no
           // separate purchase date.
-          fs.DATA_ZAKUPU = DataConverter.ClarionToDate(wfdok.NAGLOWEK_DOKUMENTU.DATY.DATA_SPRZEDAZY);
-          fs.TERMIN = DataConverter.ClarionToDate(wfdok.NAGLOWEK_DOKUMENTU.DATY.TERMIN_PLATNOSCI);
-          fs.NUMER = wfdok.NAGLOWEK_DOKUMENTU.NUMER;
+          fz.DATA_ZAKUPU = DataConverter.ClarionToDate(wfdok.NAGLOWEK_DOKUMENTU.DATY.DATA_SPRZEDAZY);
+          fz.TERMIN = DataConverter.ClarionToDate(wfdok.NAGLOWEK_DOKUMENTU.DATY.TERMIN_PLATNOSCI);
+          fz.NUMER = wfdok.NAGLOWEK_DOKUMENTU.NUMER;
 
           if (wfdok.NAGLOWEK_DOKUMENTU.CZY_DOKUMENT_KOREKTY == "1")
           {
-            fs.KOREKTA = "Tak";
+            fz.KOREKTA = "Tak";
           }
           else if (wfdok.NAGLOWEK_DOKUMENTU.CZY_DOKUMENT_KOREKTY == "0")
           {
-            fs.KOREKTA = "Nie";
+            fz.KOREKTA = "Nie";
           }
 
           if (wfdok.NAGLOWEK_DOKUMENTU.CZY_DOKUMENT_KOREKTY == "1")
           {
-            fs.KOREKTA_NUMER = wfdok.NAGLOWEK_DOKUMENTU.NR_DOK_ORYG;
+            fz.KOREKTA_NUMER = wfdok.NAGLOWEK_DOKUMENTU.NR_DOK_ORYG;
           }
 
           if (wfdok.NAGLOWEK_DOKUMENTU.WEWNETRZNY == "1")
           {
-            fs.WEWNETRZNA = "Tak";
+            fz.WEWNETRZNA = "Tak";
           }
           else if (wfdok.NAGLOWEK_DOKUMENTU.WEWNETRZNY == "0")
           {
-            fs.WEWNETRZNA = "Nie";
+            fz.WEWNETRZNA = "Nie";
           }
 
           if (wfdok.NAGLOWEK_DOKUMENTU.CZY_FISKALNY == "1")
           {
-            fs.FISKALNA = "Tak";
+            fz.FISKALNA = "Tak";
           }
           else if (wfdok.NAGLOWEK_DOKUMENTU.CZY_FISKALNY == "0")
           {
-            fs.FISKALNA = "Nie";
+            fz.FISKALNA = "Nie";
           }
 
           if (wfdok.NAGLOWEK_DOKUMENTU.CZY_FAKTURA_ZALICZKOWA == "1")
           {
-            fs.ZALICZKOWA = "Tak";
+            fz.ZALICZKOWA = "Tak";
           }
           else if (wfdok.NAGLOWEK_DOKUMENTU.CZY_FAKTURA_ZALICZKOWA == "0")
           {
-            fs.ZALICZKOWA = "Nie";
+            fz.ZALICZKOWA = "Nie";
           }
 
           if (wfdok.NAGLOWEK_DOKUMENTU.ID_KONTRAHENTA.Length > 0)
           {
-            fs.TYP_PODMIOTU = "kontrahent";
+            fz.TYP_PODMIOTU = "kontrahent";
           }
 
-          fs.RAZEM_NETTO = wfdok.NAGLOWEK_DOKUMENTU.WARTOSCI_NAGLOWKA.NETTO_ZAKUPU;
-          fs.RAZEM_BRUTTO = wfdok.NAGLOWEK_DOKUMENTU.WARTOSCI_NAGLOWKA.BRUTTO_ZAKUPU;
+          fz.RAZEM_NETTO = wfdok.NAGLOWEK_DOKUMENTU.WARTOSCI_NAGLOWKA.NETTO_ZAKUPU;
+          fz.RAZEM_BRUTTO = wfdok.NAGLOWEK_DOKUMENTU.WARTOSCI_NAGLOWKA.BRUTTO_ZAKUPU;
 
           //POBRANIE INFORMACJI O KONTRAHENCIE
           foreach (PriveTec.ImportWFMag._dodatek.Model.KontrahentWfMagXML wfkon in wfKontrahent)
           {
             if (wfkon.ID_KONTRAHENTA == wfdok.NAGLOWEK_DOKUMENTU.ID_KONTRAHENTA)
             {
-              fs.PODMIOT = wfkon.KOD_KONTRAHENTA;
-              fs.NAZWA1 = wfkon.NAZWA_PELNA;
-              fs.ULICA = wfkon.getUlica();
-              fs.NR_DOMU = wfkon.getNrDomu();
-              fs.NR_LOKALU = wfkon.getLokal();
-              fs.MIASTO = wfkon.MIEJSCOWOSC;
-              fs.KOD_POCZTOWY = wfkon.KOD_POCZTOWY;
-              fs.POCZTA = wfkon.MIEJSCOWOSC;
-              fs.NIP_KRAJ = wfkon.SYMBOL_KRAJU_KONTRAHENTA;
-              fs.NIP = wfkon.NIP;
+              fz.PODMIOT = wfkon.KOD_KONTRAHENTA;
+              fz.NAZWA1 = wfkon.NAZWA_PELNA;
+              fz.ULICA = wfkon.getUlica();
+              fz.NR_DOMU = wfkon.getNrDomu();
+              fz.NR_LOKALU = wfkon.getLokal();
+              fz.MIASTO = wfkon.MIEJSCOWOSC;
+              fz.KOD_POCZTOWY = wfkon.KOD_POCZTOWY;
+              fz.POCZTA = wfkon.MIEJSCOWOSC;
+              fz.NIP_KRAJ = wfkon.SYMBOL_KRAJU_KONTRAHENTA;
+              fz.NIP = wfkon.NIP;
               break;
             }
           }
 
           if (wfdok.NAGLOWEK_DOKUMENTU.OPIS.Length > 80)
           {
-            fs.OPIS = wfdok.NAGLOWEK_DOKUMENTU.OPIS.Remove(80);
+            fz.OPIS = wfdok.NAGLOWEK_DOKUMENTU.OPIS.Remove(80);
           }
           else
           {
-            fs.OPIS = wfdok.NAGLOWEK_DOKUMENTU.OPIS;
+            fz.OPIS = wfdok.NAGLOWEK_DOKUMENTU.OPIS;
           }
 
-          fs.FORMA_PLATNOSCI = wfdok.NAGLOWEK_DOKUMENTU.FORMA_PLATNOSCI;
+          fz.FORMA_PLATNOSCI = wfdok.NAGLOWEK_DOKUMENTU.FORMA_PLATNOSCI;
           // As in the sales path, an empty rate list or a missing date leaves the period unset.
           if (wfdok.VAT.STAWKA.Count > 0 && !string.IsNullOrEmpty(wfdok.VAT.STAWKA[0].DATA_VAT))
-            fs.DEKLARACJA_VAT7 = DataConverter.ClarionToDate(wfdok.VAT.STAWKA[0].DATA_VAT).Substring(0, 7);
+            fz.DEKLARACJA_VAT7 = DataConverter.ClarionToDate(wfdok.VAT.STAWKA[0].DATA_VAT).Substring(0, 7);
           if (wfdok.NAGLOWEK_DOKUMENTU.POTWIERDZONY_UE == "1")
           {
-            fs.DEKLARACJA_VATUE = "Tak";
+            fz.DEKLARACJA_VATUE = "Tak";
           }
           else if (wfdok.NAGLOWEK_DOKUMENTU.POTWIERDZONY_UE == "0")
           {
-            fs.DEKLARACJA_VATUE = "Nie";
+            fz.DEKLARACJA_VATUE = "Nie";
           }
 
-          fs.WALUTA = wfdok.NAGLOWEK_DOKUMENTU.SYM_WAL;
-          fs.KURS_WALUTY = "NBP";
+          fz.WALUTA = wfdok.NAGLOWEK_DOKUMENTU.SYM_WAL;
+          fz.KURS_WALUTY = "NBP";
           if (wfdok.NAGLOWEK_DOKUMENTU.SYM_WAL == "PLN")
           {
-            fs.NOTOWANIE_WALUTY_ILE = "1";
-            fs.NOTOWANIE_WALUTY_ZA_ILE = "1";
+            fz.NOTOWANIE_WALUTY_ILE = "1";
+            fz.NOTOWANIE_WALUTY_ZA_ILE = "1";
           }
           else
           {
-            fs.NOTOWANIE_WALUTY_ILE = wfdok.NAGLOWEK_DOKUMENTU.WARTOSCI_NAGLOWKA.KURS_WALUTY;
-            fs.NOTOWANIE_WALUTY_ZA_ILE = "1";
+            fz.NOTOWANIE_WALUTY_ILE = wfdok.NAGLOWEK_DOKUMENTU.WARTOSCI_NAGLOWKA.KURS_WALUTY;
+            fz.NOTOWANIE_WALUTY_ZA_ILE = "1";
           }
           #region Pozycje Dokumentu
           List<PozycjeXML> pozycjaDokumentuList = new List<PozycjeXML>();
@@ -622,7 +622,7 @@ namespace PriveTec.ImportWFMag._dodatek.Tool
 
             pozycjaDokumentuList.Add(pozDok);
           }
-          fs.POZYCJE = pozycjaDokumentuList;
+          fz.POZYCJE = pozycjaDokumentuList;
           #endregion
           #region Platnosci
 
@@ -666,13 +666,13 @@ namespace PriveTec.ImportWFMag._dodatek.Tool
             }
             platnosciList.Add(plat);
           }
-          fs.PLATNOSCI = platnosciList;
+          fz.PLATNOSCI = platnosciList;
           #endregion
-          fsXML.Add(fs);
+          fzXML.Add(fz);
         }
       }
 
-      return fsXML;
+      return fzXML;
     }
     #endregion
 

@@ -171,7 +171,7 @@ namespace PriveTec.ImporterOptima.Importery.Ewa.Model
             {
                 var ulica = ewa.AdresUlica.Split(' ');
 
-                RejestrZakupuVatXML sprzedazyVat = new RejestrZakupuVatXML
+                RejestrZakupuVatXML zakupuVat = new RejestrZakupuVatXML
                 {
                     MODUL = "Rejestr Vat",
                     TYP = "Modul Zakupu",
@@ -220,11 +220,11 @@ namespace PriveTec.ImporterOptima.Importery.Ewa.Model
                             STATUS_VAT = listaZw.Contains(stawkaKod) ? "zwolniona" : listaNp.Contains(stawkaKod) ? "nie podlega" : stawkaKod.Length > 0 ? "opodatkowana" : null,
                         };
 
-                        sprzedazyVat.POZYCJE.Add(pozycja);
+                        zakupuVat.POZYCJE.Add(pozycja);
                     }
                 }
 
-                if (sprzedazyVat.POZYCJE.Count == 0)
+                if (zakupuVat.POZYCJE.Count == 0)
                 {
                     PozycjeXML pozycja = new PozycjeXML()
                     {
@@ -235,15 +235,15 @@ namespace PriveTec.ImporterOptima.Importery.Ewa.Model
                         VAT_SYS = "0.0",
                         STATUS_VAT = "nie podlega"
                     };
-                    sprzedazyVat.POZYCJE.Add(pozycja);
+                    zakupuVat.POZYCJE.Add(pozycja);
                 }
 
 
                 // As in sales, the payment is the gross sum of all line items.
-                decimal vatPlatnosci = sprzedazyVat.POZYCJE.Sum(p => decimal.Parse(p.VAT.Replace('.', ',')));
-                decimal nettoPlatnosci = sprzedazyVat.POZYCJE.Sum(p => decimal.Parse(p.NETTO.Replace('.', ',')));
+                decimal vatPlatnosci = zakupuVat.POZYCJE.Sum(p => decimal.Parse(p.VAT.Replace('.', ',')));
+                decimal nettoPlatnosci = zakupuVat.POZYCJE.Sum(p => decimal.Parse(p.NETTO.Replace('.', ',')));
 
-                sprzedazyVat.PLATNOSCI.Add(new PlatnosciXML
+                zakupuVat.PLATNOSCI.Add(new PlatnosciXML
                 {
                     TERMIN_PLAT = Tools.ParseToDateTimeOptima(ewa.TerminZaplaty, "dd-MM-yyyy").ToString("yyyy-MM-dd"),
                     FORMA_PLATNOSCI_PLAT = "przelew",
@@ -252,7 +252,7 @@ namespace PriveTec.ImporterOptima.Importery.Ewa.Model
                     KIERUNEK = "rozchód"
                 });
 
-                rejZakupuVat.Add(sprzedazyVat);
+                rejZakupuVat.Add(zakupuVat);
             }
 
             return rejZakupuVat;
