@@ -1,4 +1,5 @@
 using PriveTec.ImporterOptima.Model;
+using PriveTec.ImportWFMag._dodatek._config;
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -263,7 +264,7 @@ namespace PriveTec.ImportWFMag._dodatek.MapXML
                 DateTime date = DateTime.MinValue;
                 // A failed parse leaves date at DateTime.MinValue, and callers get that value
                 // instead of an error.
-                bool IsParsed = DateTime.TryParseExact(dateString, "yyyyMMdd", CultureInfo.InvariantCulture, DateTimeStyles.None, out date);
+                DateTime.TryParseExact(dateString, StaticSetting.FormatDateTime, CultureInfo.InvariantCulture, DateTimeStyles.None, out date);
                 return date;
             }
             public static string dateTimeToStringOptima(DateTime dt)

@@ -18,7 +18,7 @@ namespace PriveTec.ImportWFMag._dodatek._config
         private string PobierzOpis()
         {
             // The text is constant, so every instance returns the same description.
-            return $"Menedżer dodatku";
+            return "Menedżer dodatku";
         }
 
 
